@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+[Serializable]
+public class AllDataModel
+{
+    public ModelData[] AllData;
+}
+
+[Serializable]
+public class PlayerAllDataModel
+{
+    public List<PlayerModelData> PlayerAllData;
+}
+
+
+public class PointCtr : MonoBehaviour
+{
+    private void OnTriggerEnter2D(Collider2D collidedObject)
+    {
+        // Colliders on the wheel must be named "<name>_<id>".
+        string[] updown = collidedObject.name.Split('_');
+        int id = int.Parse(updown[1]);
+
+        Debug.Log("Collider=" + id);
+
+        // The shown entry is id minus offset, e.g. id 7 with offset 2 shows entry 5.
+        // curTargetIndex keeps the raw id.
+        TurntableCtr.Instance.SetResText(id - TurntableCtr.Instance.offset);
+
+        TurntableCtr.Instance.curTargetIndex = id;
+    }
+}
