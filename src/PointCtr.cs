@@ -15,6 +15,22 @@ public class PlayerAllDataModel
     public List<PlayerModelData> PlayerAllData;
 }
 
+[Serializable]
+public class ModelData
+{
+    public string Name;
+    public string IsReGet;
+    public string[] Data;
+}
+
+[Serializable]
+public class PlayerModelData
+{
+    public string Name;
+    public string IsReGet;
+    public List<string> Data;
+}
+
 
 public class PointCtr : MonoBehaviour
 {
