@@ -18,6 +18,23 @@ public class Host
     {
         ["loading"] = () => new LoadingSceneBuilder(),
         ["radar"] = () => new RadarSceneBuilder(),
+        ["turntable"] = () => new TurntableSceneBuilder(),
+        ["eqtest"] = () => new EQTestSceneBuilder(),
+        ["love"] = () => new LoveSceneBuilder(),
+        ["lovers"] = () => new LoversSceneBuilder(),
+        ["playboy"] = () => new PlayboySceneBuilder(),
+        ["recombin"] = () => new RecombinSceneBuilder(),
+        ["lie"] = () => new LieSceneBuilder(),
+        ["lv1_1"] = () => new Lv1_1SceneBuilder(),
+        ["lv1_2"] = () => new Lv1_2SceneBuilder(),
+        ["lv1_3"] = () => new Lv1_3SceneBuilder(),
+        ["lv2_1"] = () => new Lv2_1SceneBuilder(),
+        ["lv2_2"] = () => new Lv2_2SceneBuilder(),
+        ["lv2_3"] = () => new Lv2_3SceneBuilder(),
+        ["lv3_1"] = () => new Lv3_1SceneBuilder(),
+        ["lv3_2"] = () => new Lv3_2SceneBuilder(),
+        ["lv3_3"] = () => new Lv3_3SceneBuilder(),
+        ["lv4_1"] = () => new Lv4_1SceneBuilder(),
     };
 
     private const string Commands = "click NAME, press [X Y], release, move X Y, type NAME TEXT, wait SECONDS, send NAME METHOD [ARG], show, load SCENE";

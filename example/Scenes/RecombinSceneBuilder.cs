@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The recombin scene.</summary>
+public class RecombinSceneBuilder : SceneBuilder
+{
+    protected override void Build()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The turntable scene.</summary>
+public class TurntableSceneBuilder : SceneBuilder
+{
+    protected override void Build()
+    {
+    }
+}
