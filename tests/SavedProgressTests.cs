@@ -10,7 +10,8 @@ public class SavedProgressTests
     {
         string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
-        GameTempData.SaveData(true);
+        GameTempData.Accomplish_Level_Nums = 0;
+        GameTempData.Accomplish_Level = new int[15];
         GameTempData.DataInit();
         Assert.True(GameDataManager.GetBool("DataInit"));
         Assert.Equal(new int[15], GameDataManager.GetIntArray("Accomplish_Level"));
