@@ -141,7 +141,7 @@ public class TurntableCtr : MonoBehaviour
             currSelectIndex = 0;
         if (index < currSelectIndex)
             --currSelectIndex;
-        PlayerPrefs.SetInt("currSelectIndex", index);
+        PlayerPrefs.SetInt("currSelectIndex", currSelectIndex);
         PlayerData.PlayerAllData.RemoveAt(index);
         PlayDataToPlayerInitData();
         SaveData(JsonUtility.ToJson((object)PlayerInitDataObj));
@@ -581,7 +581,7 @@ public class TurntableCtr : MonoBehaviour
         {
             PlayerModelData playerModelData = new PlayerModelData();
             playerModelData.Name = text;
-            playerModelData.IsReGet = "1";
+            playerModelData.IsReGet = enableReGet ? "1" : "0";
             playerModelData.Data = new List<string>();
             // The loop reads children 1 to childCount-4, which are the answer rows only. Any empty
             // answer stops the save.
@@ -622,7 +622,7 @@ public class TurntableCtr : MonoBehaviour
         {
             PlayerModelData playerModelData = new PlayerModelData();
             playerModelData.Name = text;
-            playerModelData.IsReGet = "1";
+            playerModelData.IsReGet = enableReGet ? "1" : "0";
             playerModelData.Data = new List<string>();
             for (int index = AddContent.transform.childCount, childCount = 1; childCount < index - 3; ++childCount)
             {
