@@ -149,6 +149,7 @@ public class EQTestUICtr : MonoBehaviour
   /// </summary>
   public void OnBackToMain()
   {
+    InitGame();
   }
   /// <summary>
   /// 保存结果

@@ -152,7 +152,7 @@ public class RecombinUICtr : MonoBehaviour
 
     public void OnBackToMain()
     {
-
+        InitGame();
     }
 
     int resIndex = 0;
