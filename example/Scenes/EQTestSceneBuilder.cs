@@ -11,8 +11,7 @@ public class EQTestSceneBuilder : QuizSceneBuilder
     {
         GameObject root = Make("EQTest");
         EQTestUICtr eq = Add<EQTestUICtr>(root);
-        eq.Pages = Pages(root, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "AdPage");
-        ButtonTo("StartBtn", eq.Pages[0], eq, "OnStartGame");
+        eq.Pages = Pages(root, eq, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "AdPage");
 
         GameObject question = eq.Pages[1];
         (eq.QusText, eq.numText, eq.progress) = Question(question);
@@ -40,7 +39,6 @@ public class EQTestSceneBuilder : QuizSceneBuilder
         eq.NextResBtn = ButtonTo("NextResBtn", result, eq, "OnNextRes");
         eq.BackToMainBtn = ButtonTo("BackToMainBtn", result, eq, "OnBackToMain");
         ButtonTo("RePlayBtn", result, eq, "OnRePlay");
-        AdPages(eq.Pages[4], eq.Pages[3], eq);
     }
 
     private GameObject Stars(string name, GameObject parent, Sprite star)

@@ -11,8 +11,7 @@ public class LoveSceneBuilder : QuizSceneBuilder
     {
         GameObject root = Make("Love");
         LoveUICtr love = Add<LoveUICtr>(root);
-        love.Pages = Pages(root, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "AdPage");
-        ButtonTo("StartBtn", love.Pages[0], love, "OnStartGame");
+        love.Pages = Pages(root, love, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "AdPage");
 
         GameObject question = love.Pages[1];
         (love.QusText, love.numText, love.progress) = Question(question);
@@ -33,6 +32,5 @@ public class LoveSceneBuilder : QuizSceneBuilder
         love.SaveResBtn = ButtonTo("SaveResBtn", result, love, "OnSaveRes");
         love.NextResBtn = ButtonTo("NextResBtn", result, love, "OnNextRes");
         love.BackToMainBtn = ButtonTo("BackToMainBtn", result, love, "OnRePlay");
-        AdPages(love.Pages[4], love.Pages[3], love);
     }
 }

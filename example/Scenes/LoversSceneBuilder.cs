@@ -10,8 +10,7 @@ public class LoversSceneBuilder : QuizSceneBuilder
     {
         GameObject root = Make("Lovers");
         LoversUICtr lovers = Add<LoversUICtr>(root);
-        lovers.Pages = Pages(root, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "InfoPage", "AdPage");
-        ButtonTo("StartBtn", lovers.Pages[0], lovers, "OnStartGame");
+        lovers.Pages = Pages(root, lovers, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "InfoPage", "AdPage");
 
         GameObject question = lovers.Pages[1];
         (lovers.QusText, lovers.numText, lovers.progress) = Question(question);
@@ -28,6 +27,5 @@ public class LoversSceneBuilder : QuizSceneBuilder
         ButtonTo("SaveResBtn", result, lovers, "OnSaveRes");
         ButtonTo("RePlayBtn", result, lovers, "OnRePlay");
         ButtonTo("InfoRePlayBtn", lovers.Pages[4], lovers, "OnRePlay");
-        AdPages(lovers.Pages[5], lovers.Pages[3], lovers);
     }
 }

@@ -11,8 +11,7 @@ public class PlayboySceneBuilder : QuizSceneBuilder
     {
         GameObject root = Make("Playboy");
         PlayboyUICtr playboy = Add<PlayboyUICtr>(root);
-        playboy.Pages = Pages(root, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "AnalysePage", "AdPage");
-        ButtonTo("StartBtn", playboy.Pages[0], playboy, "OnStartGame");
+        playboy.Pages = Pages(root, playboy, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "AnalysePage", "AdPage");
 
         GameObject question = playboy.Pages[1];
         (playboy.QusText, playboy.numText, playboy.progress) = Question(question);
@@ -45,6 +44,5 @@ public class PlayboySceneBuilder : QuizSceneBuilder
             ButtonTo("AnalyseRePlayBtn", analyse, playboy, "OnRePlay"),
             ButtonTo("AnalyseSaveBtn", analyse, playboy, "OnSaveRes"),
         };
-        AdPages(playboy.Pages[5], playboy.Pages[3], playboy);
     }
 }

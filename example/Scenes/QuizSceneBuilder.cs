@@ -2,18 +2,29 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A quiz scene: the quiz's pages under one root, the question with its number and progress bar,
-/// answer buttons Answer_1 … Answer_N, and the ad and look-result pages between the last answer
-/// and the result.
+/// A quiz scene: the quiz's pages under one root with the start, ad and look-result buttons, the
+/// question with its number and progress bar, and answer buttons Answer_1 … Answer_N.
 /// </summary>
 public abstract class QuizSceneBuilder : SceneBuilder
 {
-    /// <summary>Pages under root, hidden until the quiz's InitGame shows the start page.</summary>
-    protected GameObject[] Pages(GameObject root, params string[] names)
+    /// <summary>
+    /// The quiz's pages under root, hidden until its InitGame shows the start page: StartBtn on the
+    /// start page; on the ad page (the last) LookAdBtn shows the result, LookResBtn the look-result
+    /// page (index 3) and CloseAdBtn the start page; the look-result page has WatchAdBtn and
+    /// CloseResBtn.
+    /// </summary>
+    protected GameObject[] Pages(GameObject root, Object quiz, params string[] names)
     {
         GameObject[] pages = new GameObject[names.Length];
         for (int i = 0; i < names.Length; i++)
             pages[i] = Make(names[i], root, false);
+        ButtonTo("StartBtn", pages[0], quiz, "OnStartGame");
+        GameObject ad = pages[names.Length - 1];
+        ButtonTo("LookAdBtn", ad, quiz, "OnLookAd");
+        ButtonTo("LookResBtn", ad, quiz, "OnLookRes");
+        ButtonTo("CloseAdBtn", ad, quiz, "OnColseAdBtn");
+        ButtonTo("WatchAdBtn", pages[3], quiz, "OnLookAd");
+        ButtonTo("CloseResBtn", pages[3], quiz, "OnColseAdBtn");
         return pages;
     }
 
@@ -30,16 +41,4 @@ public abstract class QuizSceneBuilder : SceneBuilder
         return answers;
     }
 
-    /// <summary>
-    /// The ad page (LookAdBtn shows the result, LookResBtn the look-result page, CloseAdBtn the
-    /// start page) and the look-result page (WatchAdBtn, CloseResBtn).
-    /// </summary>
-    protected void AdPages(GameObject adPage, GameObject lookResPage, Object quiz)
-    {
-        ButtonTo("LookAdBtn", adPage, quiz, "OnLookAd");
-        ButtonTo("LookResBtn", adPage, quiz, "OnLookRes");
-        ButtonTo("CloseAdBtn", adPage, quiz, "OnColseAdBtn");
-        ButtonTo("WatchAdBtn", lookResPage, quiz, "OnLookAd");
-        ButtonTo("CloseResBtn", lookResPage, quiz, "OnColseAdBtn");
-    }
 }

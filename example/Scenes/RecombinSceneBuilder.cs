@@ -11,8 +11,7 @@ public class RecombinSceneBuilder : QuizSceneBuilder
     {
         GameObject root = Make("Recombin");
         RecombinUICtr recombin = Add<RecombinUICtr>(root);
-        recombin.Pages = Pages(root, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "AdPage");
-        ButtonTo("StartBtn", recombin.Pages[0], recombin, "OnStartGame");
+        recombin.Pages = Pages(root, recombin, "StartPage", "QuestionPage", "ResultPage", "LookResPage", "AdPage");
 
         GameObject question = recombin.Pages[1];
         (recombin.QusText, recombin.numText, recombin.progress) = Question(question);
@@ -33,6 +32,5 @@ public class RecombinSceneBuilder : QuizSceneBuilder
         recombin.NextResBtn.SetActive(false);
         recombin.BackToMainBtn.SetActive(false);
         ButtonTo("RePlayBtn", result, recombin, "OnRePlay");
-        AdPages(recombin.Pages[4], recombin.Pages[3], recombin);
     }
 }
