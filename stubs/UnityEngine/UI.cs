@@ -74,6 +74,24 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : Behaviour
     {
         public Vector2 cellSize;
+
+        /// <summary>
+        /// Places the active children row by row from the top left of the rect, as many to a row as
+        /// fit its width, as the engine does before drawing.
+        /// </summary>
+        internal void Layout()
+        {
+            Vector2 size = ((RectTransform)transform).sizeDelta;
+            int columns = cellSize.x > 0 ? Math.Max(1, (int)(size.x / cellSize.x)) : 1;
+            int index = 0;
+            foreach (Transform child in transform.children)
+            {
+                if (!child.gameObject.activeSelf)
+                    continue;
+                child.localPosition = new Vector3(-size.x / 2 + cellSize.x * (index % columns + 0.5f), size.y / 2 - cellSize.y * (index / columns + 0.5f), child.localPosition.z);
+                index++;
+            }
+        }
     }
 
     public class VerticalLayoutGroup : Behaviour
