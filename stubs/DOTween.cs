@@ -129,12 +129,8 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (complete && !t.killed)
-                t.apply(1f);
-            t.killed = true;
-        }
+        /// <summary>Stops the tween where it is; complete is false in every call.</summary>
+        public static void Kill(this Tween t, bool complete = false) => t.killed = true;
     }
 
     public static class ShortcutExtensions

@@ -97,23 +97,18 @@ namespace UnityEngine
     /// <summary>The mouse, set by the host: Press, Release and Move.</summary>
     public static class Input
     {
-        private static bool held, down, up;
+        private static bool down, up;
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetMouseButton(int button) => button == 0 && held;
 
         public static void Press(Vector3 at)
         {
             mousePosition = at;
-            held = down = true;
+            down = true;
         }
 
-        public static void Release()
-        {
-            held = false;
-            up = true;
-        }
+        public static void Release() => up = true;
 
         public static void Move(Vector3 to) => mousePosition = to;
 
@@ -195,12 +190,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Current.strings[key] = value;
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
             Save();
         }
 
@@ -308,7 +297,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 }

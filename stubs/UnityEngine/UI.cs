@@ -35,8 +35,6 @@ namespace UnityEngine.UI
         internal List<Vector3> positions = new List<Vector3>();
         internal List<int> triangles = new List<int>();
 
-        public int currentVertCount => positions.Count;
-
         public void Clear()
         {
             positions.Clear();
@@ -168,8 +166,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>Raised when a loaded scene becomes the active one; the host reports it.</summary>
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-        public static Scene GetActiveScene() => active;
-
         /// <summary>
         /// Reaches 0.9 at the next frame and holds there while allowSceneActivation is false; once
         /// allowed, this scene unloads and the scene with that build index becomes active.
@@ -192,7 +188,6 @@ namespace UnityEngine.SceneManagement
             loading = null;
             Engine.Unload();
             done.progress = 1f;
-            done.isDone = true;
             Scene previous = active;
             active = new Scene { buildIndex = loadingIndex };
             activeSceneChanged?.Invoke(previous, active);
