@@ -13,6 +13,7 @@ public class Lv1_1SceneBuilder : LevelSceneBuilder
         GameObject grid = Make("Grid");
         lv1_1ctr level = Add<lv1_1ctr>(grid);
         level.imgcs = Add<GridLayoutGroup>(grid);
+        grid.GetComponent<RectTransform>().sizeDelta = new Vector2(450, 450);
         level.colors = new[] { new Color(0.9f, 0.5f, 0.5f), new Color(0.5f, 0.8f, 0.5f), new Color(0.5f, 0.6f, 0.9f), new Color(0.9f, 0.8f, 0.4f) };
         Image tile = Picture("Tile", grid);
         Wire(tile.gameObject, level, "ImgClick", tile.transform);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The lv1_3 scene: the HUD, the 6 x 6 board, lv1_3ctr on Grid with one tile that it clones (its
+/// The lv1_3 scene: the HUD, the 6 x 6 board of 97-unit cells (the script's shift step), lv1_3ctr on Grid with one tile that it clones (its
 /// cover, child 0, open at scale Y 0), and the four images that slide shifted tiles in and out.
 /// Each tile's button passes the tile itself to CheckImg.
 /// </summary>
@@ -14,6 +14,8 @@ public class Lv1_3SceneBuilder : LevelSceneBuilder
         GameObject grid = Make("Grid");
         lv1_3ctr level = Add<lv1_3ctr>(grid);
         level.Glg = Add<GridLayoutGroup>(grid);
+        level.Glg.cellSize = new Vector2(97, 97);
+        grid.GetComponent<RectTransform>().sizeDelta = new Vector2(6 * 97, 6 * 97);
         level.icons = Sprites("icon", 2);
         Image tile = Picture("Tile", grid, level.icons[0]);
         Wire(tile.gameObject, level, "CheckImg", tile.transform);

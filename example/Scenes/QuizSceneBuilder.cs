@@ -40,5 +40,4 @@ public abstract class QuizSceneBuilder : SceneBuilder
             answers[i] = ButtonTo("Answer_" + (i + 1), parent, quiz, "OnNextQus");
         return answers;
     }
-
 }
