@@ -7,16 +7,12 @@ using Xunit;
 /// <summary>The level games lv1_1, lv1_2, lv1_3, lv2_1 and lv2_2, played through the host.</summary>
 public class LevelTestsA
 {
-    private static string Text(Session game, string name) => game.Get<Text>(name).text;
-
-    private static List<string> Played(Session game) => game.Get<AudioSource>("Hud").played.Select(c => c.name).ToList();
-
     private static List<int> Named(Transform grid, string name) => Enumerable.Range(0, grid.childCount).Where(i => grid.GetChild(i).name == name).ToList();
 
     private static void AssertOver(Session game, string score)
     {
         Assert.True(game.Find("ScorePanel").activeSelf);
-        Assert.Equal(score, Text(game, "FinalScore"));
+        Assert.Equal(score, game.Text("FinalScore"));
     }
 
     [Fact]
@@ -26,20 +22,20 @@ public class LevelTestsA
         Transform grid = game.Find("Grid").transform;
         game.Do("wait 0.1");
         game.Do("click true");
-        Assert.Equal("1", Text(game, "Score"));
+        Assert.Equal("1", game.Text("Score"));
         // The rebuilt grid's tiles are clones that pass themselves.
         game.Do("click Grid/" + Named(grid, "true").Single());
-        Assert.Equal("2", Text(game, "Score"));
+        Assert.Equal("2", game.Text("Score"));
         game.Do("click err");
-        Assert.Equal("55", Text(game, "TimeOrLife"));
+        Assert.Equal("55", game.Text("TimeOrLife"));
 
         game.Do("wait 54.5");
-        Assert.Equal("1", Text(game, "TimeOrLife"));
+        Assert.Equal("1", game.Text("TimeOrLife"));
         Assert.False(game.Find("ScorePanel").activeSelf);
         game.Do("wait 1");
-        Assert.Equal("0", Text(game, "TimeOrLife"));
+        Assert.Equal("0", game.Text("TimeOrLife"));
         AssertOver(game, "2");
-        Assert.Equal(new[] { "sound4", "sound4", "sound5" }, Played(game));
+        Assert.Equal(new[] { "sound4", "sound4", "sound5" }, game.Sounds());
     }
 
     [Fact]
@@ -79,12 +75,12 @@ public class LevelTestsA
         game.Do("wait 0.1");
         for (int i = 0; i < 12; i++)
             game.Do("click err");
-        Assert.Equal("0", Text(game, "TimeOrLife"));
+        Assert.Equal("0", game.Text("TimeOrLife"));
         Assert.False(game.Find("ScorePanel").activeSelf);
         game.Do("click err");
-        Assert.Equal("0", Text(game, "TimeOrLife"));
+        Assert.Equal("0", game.Text("TimeOrLife"));
         AssertOver(game, "0");
-        Assert.Equal(13, Played(game).Count(s => s == "sound5"));
+        Assert.Equal(13, game.Sounds().Count(s => s == "sound5"));
     }
 
     [Fact]
@@ -93,13 +89,13 @@ public class LevelTestsA
         Session game = new Session("lv1_2");
         game.Do("wait 0.1");
         game.Do("click Grid0/" + GameTempData.trueNum);
-        Assert.Equal("3", Text(game, "Score"));
+        Assert.Equal("3", game.Text("Score"));
         game.Do("click Grid1/" + (GameTempData.trueNum + 1) % 40);
-        Assert.Equal("55", Text(game, "TimeOrLife"));
-        Assert.Equal("-5", Text(game, "Change"));
+        Assert.Equal("55", game.Text("TimeOrLife"));
+        Assert.Equal("-5", game.Text("Change"));
         game.Do("wait 55");
         AssertOver(game, "3");
-        Assert.Equal(new[] { "sound4", "sound10", "sound10" }, Played(game));
+        Assert.Equal(new[] { "sound4", "sound10", "sound10" }, game.Sounds());
     }
 
     [Fact]
@@ -118,15 +114,15 @@ public class LevelTestsA
             Assert.Equal(count, sprites[1].Count(s => s == "cube1"));
             game.Do("click Grid0/" + GameTempData.trueNum);
         }
-        Assert.Equal("12", Text(game, "Score"));
+        Assert.Equal("12", game.Text("Score"));
     }
 
     /// <summary>Waits until the shifts end and the clicks open, which sound 11 tells.</summary>
     private static void WaitForClicks(Session game, int times)
     {
-        for (int i = 0; i < 60 && Played(game).Count(s => s == "sound11") < times; i++)
+        for (int i = 0; i < 60 && game.Sounds().Count(s => s == "sound11") < times; i++)
             game.Do("wait 0.5");
-        Assert.Equal(times, Played(game).Count(s => s == "sound11"));
+        Assert.Equal(times, game.Sounds().Count(s => s == "sound11"));
     }
 
     /// <summary>Clicks every tile named diamond, which clears the round.</summary>
@@ -143,19 +139,19 @@ public class LevelTestsA
         Transform grid = game.Find("Grid").transform;
         WaitForClicks(game, 1);
         game.Do("click diamond");
-        Assert.Equal("1", Text(game, "Score"));
+        Assert.Equal("1", game.Text("Score"));
         ClearRound(game, grid);
-        string score = Text(game, "Score");
+        string score = game.Text("Score");
 
         WaitForClicks(game, 2);
         int plain = Enumerable.Range(0, 36).First(i => !grid.GetChild(i).name.StartsWith("diamond"));
         game.Do("click Grid/" + plain);
-        Assert.Equal("0", Text(game, "TimeOrLife"));
-        Assert.Equal("-1", Text(game, "Change"));
+        Assert.Equal("0", game.Text("TimeOrLife"));
+        Assert.Equal("-1", game.Text("Change"));
         game.Do("wait 1");
         AssertOver(game, score);
-        Assert.Equal(new[] { "sound11", "sound4" }, Played(game).Take(2));
-        Assert.Equal("sound10", Played(game).Last());
+        Assert.Equal(new[] { "sound11", "sound4" }, game.Sounds().Take(2));
+        Assert.Equal("sound10", game.Sounds().Last());
     }
 
     [Fact]
@@ -167,12 +163,12 @@ public class LevelTestsA
         Assert.Equal(36, grid.childCount);
         int diamond = Named(grid, "diamond").Single();
         game.Do("click Grid/0", "click Grid/" + diamond, "wait 3");
-        Assert.Equal("0", Text(game, "Score"));
-        Assert.Equal("1", Text(game, "TimeOrLife"));
+        Assert.Equal("0", game.Text("Score"));
+        Assert.Equal("1", game.Text("TimeOrLife"));
 
         WaitForClicks(game, 1);
         ClearRound(game, grid);
-        Assert.NotEqual("0", Text(game, "Score"));
+        Assert.NotEqual("0", game.Text("Score"));
         game.Do("wait 1.2");
         List<int> dealt = Named(grid, "diamond");
         Assert.Equal(2, dealt.Count);
@@ -202,7 +198,7 @@ public class LevelTestsA
         game.Do("wait 3.1");
         Assert.True(game.Find("CmpPanel").activeSelf);
         Enter(game, inside);
-        Assert.Equal("3", Text(game, "Score"));
+        Assert.Equal("3", game.Text("Score"));
         Assert.False(game.Find("CmpPanel").activeSelf);
 
         // Round two: three steps, so the panel waits 4 seconds longer.
@@ -211,11 +207,11 @@ public class LevelTestsA
         game.Do("wait 4");
         Assert.True(game.Find("CmpPanel").activeSelf);
         game.Do("click OK");
-        Assert.Equal("0", Text(game, "TimeOrLife"));
+        Assert.Equal("0", game.Text("TimeOrLife"));
         game.Do("wait 1", "click UnitsUp");
         AssertOver(game, "3");
-        Assert.Equal("0", Text(game, "Units"));
-        List<string> played = Played(game);
+        Assert.Equal("0", game.Text("Units"));
+        List<string> played = game.Sounds();
         Assert.Equal(5, played.Count(s => s == "sound8"));
         Assert.Equal(inside / 10 + inside % 10 + 2, played.Count(s => s == "sound14"));
         Assert.Equal(new[] { "sound4", "sound10" }, played.Where(s => s == "sound4" || s == "sound10"));
@@ -234,7 +230,7 @@ public class LevelTestsA
         foreach ((string button, string tens, string units) in steps)
         {
             game.Do("click " + button);
-            Assert.Equal(tens + units, Text(game, "Tens") + Text(game, "Units"));
+            Assert.Equal(tens + units, game.Text("Tens") + game.Text("Units"));
         }
     }
 
@@ -254,15 +250,15 @@ public class LevelTestsA
         game.Do("wait 3");
         foreach (string tile in order)
             game.Do("click Grid/" + tile);
-        Assert.Equal("3", Text(game, "Score"));
+        Assert.Equal("3", game.Text("Score"));
 
         order = Sequence(grid);
         Assert.Equal(4, order.Count);
         game.Do("wait 3", "click Grid/" + order[1]);
-        Assert.Equal("0", Text(game, "TimeOrLife"));
+        Assert.Equal("0", game.Text("TimeOrLife"));
         game.Do("wait 1");
         AssertOver(game, "3");
-        Assert.Equal(new[] { "sound4", "sound4", "sound4", "sound10" }, Played(game));
+        Assert.Equal(new[] { "sound4", "sound4", "sound4", "sound10" }, game.Sounds());
     }
 
     [Fact]
@@ -273,18 +269,18 @@ public class LevelTestsA
         game.Do("wait 0.1");
         List<string> order = Sequence(grid);
         game.Do("click Grid/" + order[0]);
-        Assert.Equal("0", Text(game, "Score"));
+        Assert.Equal("0", game.Text("Score"));
 
         game.Do("wait 3");
         Assert.Empty(Sequence(grid));
         Assert.All(order, i => Assert.True(game.Find("Grid/" + i + "/1").activeSelf));
         int outside = Named(grid, "false").First();
         game.Do("click Grid/" + outside, "click Grid/" + order[0], "click Grid/" + order[0]);
-        Assert.Equal("1", Text(game, "Score"));
-        Assert.Equal("1", Text(game, "TimeOrLife"));
+        Assert.Equal("1", game.Text("Score"));
+        Assert.Equal("1", game.Text("TimeOrLife"));
 
         game.Do("click Grid/" + order[2]);
-        Assert.Equal("0", Text(game, "TimeOrLife"));
+        Assert.Equal("0", game.Text("TimeOrLife"));
         Assert.Equal(order, Sequence(grid));
         Assert.All(order, i => Assert.False(game.Find("Grid/" + i + "/1").activeSelf));
     }
@@ -297,8 +293,8 @@ public class LevelTestsA
         AudioSource old = first.Get<AudioSource>("Hud");
         Session second = new Session("lv1_1");
         second.Do("wait 0.1", "click true");
-        Assert.Equal("1", Text(second, "Score"));
+        Assert.Equal("1", second.Text("Score"));
         Assert.Equal(2, old.played.Count);
-        Assert.Equal(new[] { "sound4" }, Played(second));
+        Assert.Equal(new[] { "sound4" }, second.Sounds());
     }
 }

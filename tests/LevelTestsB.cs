@@ -11,10 +11,6 @@ public class LevelTestsB
 {
     private static readonly string[] Pad = { "Up", "Down", "Left", "Right" };
 
-    private static string Text(Session s, string name) => s.Get<Text>(name).text;
-
-    private static List<string> Sounds(Session s) => s.Get<AudioSource>("Hud").played.Select(c => c.name).ToList();
-
     /// <summary>Runs frames until the condition holds, at most a minute of play.</summary>
     private static void RunUntil(Session s, Func<bool> condition)
     {
@@ -26,7 +22,7 @@ public class LevelTestsB
     private static void AssertGameOver(Session s, string score)
     {
         RunUntil(s, () => s.Find("ScorePanel").activeSelf);
-        Assert.Equal(score, Text(s, "FinalScore"));
+        Assert.Equal(score, s.Text("FinalScore"));
     }
 
     // lv2_3: the cells of the 4x4 grid showing a sprite (ImgSP0 monster, ImgSP1 exit), the cell
@@ -76,12 +72,12 @@ public class LevelTestsB
             int target = round < 4 ? exit : monsters[0];
             foreach (string move in Path(PlayerCell(s), target, monsters.Append(exit).Where(c => c != target).ToList()))
                 s.Do("click " + move);
-            Assert.Equal(Math.Min(round, 3) + "", Text(s, "Score"));
+            Assert.Equal(Math.Min(round, 3) + "", s.Text("Score"));
             Assert.False(s.Find("Player").activeSelf);
         }
         AssertGameOver(s, "3");
-        Assert.Equal("0", Text(s, "TimeOrLife"));
-        Assert.Equal(new[] { "sound15", "sound17", "sound4", "sound16" }, Sounds(s).Distinct());
+        Assert.Equal("0", s.Text("TimeOrLife"));
+        Assert.Equal(new[] { "sound15", "sound17", "sound4", "sound16" }, s.Sounds().Distinct());
     }
 
     [Fact]
@@ -93,7 +89,7 @@ public class LevelTestsB
         RunUntil(s, () => stick.gameObject.activeSelf && stick.localPosition.y < -300);
         Assert.InRange(stick.localPosition.y, -331, -300);
         s.Do("press", "release", "wait 0.5");
-        Assert.Equal("1", Text(s, "Score"));
+        Assert.Equal("1", s.Text("Score"));
         Assert.InRange(stick.localPosition.y, -331, -300);
 
         // The next drop, just above the window's top edge: a miss ends the game.
@@ -101,9 +97,9 @@ public class LevelTestsB
         RunUntil(s, () => stick.localPosition.y < -20);
         Assert.InRange(stick.localPosition.y, -47, -20);
         s.Do("press");
-        Assert.Equal("-1", Text(s, "Change"));
+        Assert.Equal("-1", s.Text("Change"));
         AssertGameOver(s, "1");
-        Assert.Equal(new[] { "sound4", "sound10" }, Sounds(s));
+        Assert.Equal(new[] { "sound4", "sound10" }, s.Sounds());
     }
 
     [Fact]
@@ -113,17 +109,17 @@ public class LevelTestsB
         s.Do("wait 0.1");
         Transform cards = s.Find("Cards").transform;
         s.Do("click " + (cards.GetChild(6).name == "0" ? "Left" : "Right"));
-        Assert.Equal("1", Text(s, "Score"));
+        Assert.Equal("1", s.Text("Score"));
         s.Do("wait 0.2", "click " + (cards.GetChild(6).name == "0" ? "Right" : "Left"));
-        Assert.Equal("1", Text(s, "Score"));
-        Assert.Equal("55", Text(s, "TimeOrLife"));
-        Assert.Equal("-5", Text(s, "Change"));
+        Assert.Equal("1", s.Text("Score"));
+        Assert.Equal("55", s.Text("TimeOrLife"));
+        Assert.Equal("-5", s.Text("Change"));
         s.Do("wait 55");
         Assert.False(s.Find("ScorePanel").activeSelf);
         s.Do("wait 1");
         Assert.True(s.Find("ScorePanel").activeSelf);
-        Assert.Equal("1", Text(s, "FinalScore"));
-        Assert.Equal(new[] { "sound4", "sound10" }, Sounds(s));
+        Assert.Equal("1", s.Text("FinalScore"));
+        Assert.Equal(new[] { "sound4", "sound10" }, s.Sounds());
     }
 
     [Fact]
@@ -135,7 +131,7 @@ public class LevelTestsB
         Transform front = cards.GetChild(6), next = cards.GetChild(5);
         string right = front.name == "0" ? "Left" : "Right";
         s.Do("click " + right, "click " + right);
-        Assert.Equal("1", Text(s, "Score"));
+        Assert.Equal("1", s.Text("Score"));
         s.Do("wait 0.2");
         Assert.Equal(7, cards.childCount);
         Assert.Same(front, cards.GetChild(0));
@@ -151,19 +147,19 @@ public class LevelTestsB
         Session s = new Session("lv3_3", 8);
         Animator plane = s.Get<Animator>("Plane");
         s.Do("wait 0.02");
-        List<string> lives = new List<string> { Text(s, "TimeOrLife") };
+        List<string> lives = new List<string> { s.Text("TimeOrLife") };
         List<int> scoredAt = new List<int>();
         string score = "0";
         int frame = 1;
         RunUntil(s, () =>
         {
-            if (Text(s, "TimeOrLife") != lives.Last().Split(' ')[0])
-                lives.Add(Text(s, "TimeOrLife") + " " + plane.state);
-            if (Text(s, "Score") != score)
+            if (s.Text("TimeOrLife") != lives.Last().Split(' ')[0])
+                lives.Add(s.Text("TimeOrLife") + " " + plane.state);
+            if (s.Text("Score") != score)
                 scoredAt.Add(frame);
-            score = Text(s, "Score");
+            score = s.Text("Score");
             frame++;
-            return Text(s, "TimeOrLife") == "0";
+            return s.Text("TimeOrLife") == "0";
         });
         // Each hit takes one life; the first two only hurt the plane.
         Assert.Equal(new[] { "3", "2 planehurt", "1 planehurt", "0 planeBoom" }, lives);
@@ -173,8 +169,8 @@ public class LevelTestsB
         s.Do("wait 1.05");
         Assert.False(s.Find("Plane").activeSelf);
         AssertGameOver(s, "6");
-        Assert.Equal(new[] { "sound10", "sound10", "sound10" }, Sounds(s).Where(n => n != "sound4"));
-        Assert.Equal(2, Sounds(s).Count(n => n == "sound4"));
+        Assert.Equal(new[] { "sound10", "sound10", "sound10" }, s.Sounds().Where(n => n != "sound4"));
+        Assert.Equal(2, s.Sounds().Count(n => n == "sound4"));
     }
 
     [Fact]
@@ -220,17 +216,17 @@ public class LevelTestsB
         Session s = new Session("lv4_1");
         s.Do("wait 1");
         Hold(s, (int)(Gap(s) - 100) / 3);
-        RunUntil(s, () => Text(s, "Score") == "1");
+        RunUntil(s, () => s.Text("Score") == "1");
         Assert.Equal(-350, s.Find("Player").transform.position.x, 1);
 
         s.Do("wait 1");
         Hold(s, 0);
         Assert.Equal(3, StickLength(s));
         AssertGameOver(s, "1");
-        Assert.Equal("0", Text(s, "TimeOrLife"));
+        Assert.Equal("0", s.Text("TimeOrLife"));
         Assert.NotNull(Stick(s).GetComponent<Rigidbody2D>());
         Assert.Null(s.Get<Rigidbody2D>("Player"));
-        Assert.Equal(new[] { "sound9", "sound18", "sound10" }, Sounds(s).Distinct());
+        Assert.Equal(new[] { "sound9", "sound18", "sound10" }, s.Sounds().Distinct());
     }
 
     [Fact]
@@ -241,7 +237,7 @@ public class LevelTestsB
         float gap = Gap(s);
         Hold(s, (int)Math.Ceiling((gap - 200 - 3) / 3));
         Assert.InRange(StickLength(s), gap - 200, gap - 198);
-        RunUntil(s, () => Text(s, "Score") == "1");
+        RunUntil(s, () => s.Text("Score") == "1");
 
         s.Do("wait 1");
         gap = Gap(s);

@@ -13,8 +13,6 @@ public class QuizTests
 
     private static string SpriteOf(Session s, string name) => s.Get<Image>(name).sprite.name;
 
-    private static string TextOf(Session s, string name) => s.Get<Text>(name).text;
-
     private static (int, int) Sizes(Session s) => (s.Get<Text>("YesText").fontSize, s.Get<Text>("NoText").fontSize);
 
     /// <summary>Answers count questions the same way and returns the questions asked.</summary>
@@ -23,7 +21,7 @@ public class QuizTests
         string[] asked = new string[count];
         for (int i = 0; i < count; i++)
         {
-            asked[i] = TextOf(s, "QusText");
+            asked[i] = s.Text("QusText");
             s.Do("click " + answer);
         }
         return asked;
@@ -40,8 +38,8 @@ public class QuizTests
     {
         Session s = new Session("eqtest");
         s.Do("click StartBtn");
-        Assert.Equal(6, Questions(s, "Answer_1", 5).Append(TextOf(s, "QusText")).Distinct().Count());
-        Assert.Equal(("6", 1f), (TextOf(s, "NumText"), s.Get<Image>("Progress").fillAmount));
+        Assert.Equal(6, Questions(s, "Answer_1", 5).Append(s.Text("QusText")).Distinct().Count());
+        Assert.Equal(("6", 1f), (s.Text("NumText"), s.Get<Image>("Progress").fillAmount));
         s.Do("click Answer_1");
         Assert.True(Shown(s, "AdPage"));
         Assert.False(Shown(s, "QuestionPage"));
@@ -113,8 +111,8 @@ public class QuizTests
         Session s = new Session("love");
         s.Do("click StartBtn", "click Answer_2");
         s.Do(Click("Answer_1", 3));
-        Assert.Equal("你觉得下面哪一种宝石能守护爱情?", TextOf(s, "QusText"));
-        Assert.Equal("粉色碧玺", TextOf(s, "YesText"));
+        Assert.Equal("你觉得下面哪一种宝石能守护爱情?", s.Text("QusText"));
+        Assert.Equal("粉色碧玺", s.Text("YesText"));
         Assert.Equal((30, 30), Sizes(s));
 
         s.Do(Click("Answer_1", 3));
@@ -137,17 +135,17 @@ public class QuizTests
     {
         Session s = new Session("love");
         s.Do("click StartBtn", "click Answer_1", "click Answer_1");
-        Assert.Equal(("幽静山谷中的雅致民宿", "仲夏海滩旁的精品旅馆"), (TextOf(s, "YesText"), TextOf(s, "NoText")));
+        Assert.Equal(("幽静山谷中的雅致民宿", "仲夏海滩旁的精品旅馆"), (s.Text("YesText"), s.Text("NoText")));
         Assert.Equal((32, 32), Sizes(s));
 
         s.Do("click Answer_1");
-        Assert.Equal(("Yes", "No"), (TextOf(s, "YesText"), TextOf(s, "NoText")));
+        Assert.Equal(("Yes", "No"), (s.Text("YesText"), s.Text("NoText")));
         Assert.Equal((52, 52), Sizes(s));
 
         s.Do("click Answer_1");
-        Assert.Equal("云吞面、可口小菜搭配冰豆浆", TextOf(s, "NoText"));
+        Assert.Equal("云吞面、可口小菜搭配冰豆浆", s.Text("NoText"));
         s.Do("click Answer_2");
-        Assert.Equal("Yes", TextOf(s, "YesText"));
+        Assert.Equal("Yes", s.Text("YesText"));
         Assert.Equal((52, 52), Sizes(s));
     }
 
@@ -157,10 +155,10 @@ public class QuizTests
         Session s = new Session("lovers");
         s.Do("click StartBtn");
         s.Do(Click("Answer_1", 19));
-        Assert.Equal("20", TextOf(s, "NumText"));
+        Assert.Equal("20", s.Text("NumText"));
         Assert.False(Shown(s, "AdPage"));
         s.Do("click Answer_1", "click LookAdBtn");
-        Assert.Equal("100分", TextOf(s, "Point"));
+        Assert.Equal("100分", s.Text("Point"));
         Assert.Equal("lovers_res3", SpriteOf(s, "ResInfo"));
 
         s.Do("click LookInfoBtn");
@@ -181,7 +179,7 @@ public class QuizTests
         s.Do(Click("Answer_2", sometimes));
         s.Do(Click("Answer_3", 20 - nevers - sometimes));
         s.Do("click LookAdBtn");
-        Assert.Equal(points, TextOf(s, "Point"));
+        Assert.Equal(points, s.Text("Point"));
         Assert.Equal("lovers_res" + band, SpriteOf(s, "ResInfo"));
     }
 
@@ -190,13 +188,13 @@ public class QuizTests
     {
         Session s = new Session("playboy");
         s.Do("click StartBtn", "click Answer_1", "click Answer_2", "click Answer_3", "click Answer_4", "click NextBtn");
-        Assert.Equal("2", TextOf(s, "NumText"));
+        Assert.Equal("2", s.Text("NumText"));
         Assert.False(Shown(s, "NextBtn"));
         s.Do("click Answer_3", "click Answer_3", "click Answer_3", "click Answer_4", "click Answer_2");
         Assert.True(Shown(s, "NextBtn"));
         s.Do("click Answer_1", "click Answer_2", "click Answer_3", "click Answer_4", "click NextBtn");
         s.Do("click Answer_1", "click Answer_4", "click Answer_1", "click LookAdBtn");
-        Assert.Equal("100分", TextOf(s, "Point"));
+        Assert.Equal("100分", s.Text("Point"));
         Assert.Equal("playboy_res3", SpriteOf(s, "ResInfo"));
 
         s.Do("click LookInfoBtn");
@@ -212,19 +210,19 @@ public class QuizTests
     {
         Session s = new Session("playboy");
         s.Do("click StartBtn", "click Answer_1", "click Answer_2", "click Answer_3", "click Answer_4", "click Answer_3");
-        Assert.Equal("1", TextOf(s, "NumText"));
-        Assert.Equal("ABD", TextOf(s, "SelectedText"));
+        Assert.Equal("1", s.Text("NumText"));
+        Assert.Equal("ABD", s.Text("SelectedText"));
         Assert.False(Shown(s, "Answer_3/Tick"));
         s.Do("click NextBtn");
         Assert.False(Shown(s, "Answer_1/Tick"));
 
         s.Do(Click("Answer_1", 5));
         s.Do("click Answer_1", "click Answer_2", "click Answer_3", "click Answer_4");
-        Assert.Equal("ABCD", TextOf(s, "SelectedText"));
+        Assert.Equal("ABCD", s.Text("SelectedText"));
         s.Do("click NextBtn");
         s.Do(Click("Answer_2", 3));
         s.Do("click LookAdBtn");
-        Assert.Equal("10分", TextOf(s, "Point"));
+        Assert.Equal("10分", s.Text("Point"));
         Assert.Equal("playboy_res0", SpriteOf(s, "ResInfo"));
     }
 
@@ -263,15 +261,15 @@ public class QuizTests
     {
         Session s = new Session("lie");
         s.Do("press", "wait 2.1");
-        Assert.StartsWith("问一个问题！", TextOf(s, "Text"));
+        Assert.StartsWith("问一个问题！", s.Text("Text"));
         Assert.True(Shown(s, "Held"));
         s.Do("wait 2", "release");
-        Assert.Equal("分析中..", TextOf(s, "Text"));
+        Assert.Equal("分析中..", s.Text("Text"));
         Assert.False(Shown(s, "Held"));
 
         s.Do("wait 6");
         string[] verdicts = { "真", "可能", "假" };
-        int verdict = Array.FindIndex(verdicts, v => TextOf(s, "Text").StartsWith(v + "！"));
+        int verdict = Array.FindIndex(verdicts, v => s.Text("Text").StartsWith(v + "！"));
         Assert.InRange(verdict, 0, 2);
         for (int i = 0; i < 3; i++)
             Assert.Equal(i != verdict, Shown(s, "Light" + (i + 1)));
@@ -282,12 +280,12 @@ public class QuizTests
     {
         Session s = new Session("lie");
         s.Do("press", "wait 1", "release", "wait 2");
-        Assert.StartsWith("放开的太快！", TextOf(s, "Text"));
+        Assert.StartsWith("放开的太快！", s.Text("Text"));
 
         s.Do("press", "wait 3", "release", "press");
-        Assert.Equal("分析中..", TextOf(s, "Text"));
+        Assert.Equal("分析中..", s.Text("Text"));
         Assert.False(Shown(s, "Held"));
         s.Do("release", "wait 6", "press");
-        Assert.Equal("一直按住按钮", TextOf(s, "Text"));
+        Assert.Equal("一直按住按钮", s.Text("Text"));
     }
 }

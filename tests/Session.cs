@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -37,4 +39,9 @@ public class Session
     public GameObject Find(string path) => Host.Find(path, false);
 
     public T Get<T>(string path) => Find(path).GetComponent<T>();
+
+    public string Text(string path) => Get<UnityEngine.UI.Text>(path).text;
+
+    /// <summary>The clips the level HUD has played, by name.</summary>
+    public List<string> Sounds() => Get<AudioSource>("Hud").played.Select(c => c.name).ToList();
 }

@@ -26,7 +26,7 @@ public class StartTests
         // The bar finishes once the next scene holds at 0.9, and the scene waits for the permission.
         Assert.DoesNotContain("scene 1 is active", game.Do("wait 5"));
         Assert.Equal(1f, game.Get<Slider>("LoadSlider").value);
-        Assert.Equal("读取本地数据中100%.....", game.Get<Text>("LoadText").text);
+        Assert.Equal("读取本地数据中100%.....", game.Text("LoadText"));
         Assert.Contains("scene 1 is active", game.Do("send Loading GetPermissionOk ok", "wait 3"));
         Assert.Empty(Engine.Roots);
     }

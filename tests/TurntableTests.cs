@@ -10,8 +10,6 @@ using Xunit;
 /// </summary>
 public class TurntableTests
 {
-    private static string Text(Session s, string path) => s.Get<Text>(path).text;
-
     private static string[] Children(Session s, string path, Func<Transform, string> read)
     {
         Transform parent = s.Find(path).transform;
@@ -35,7 +33,7 @@ public class TurntableTests
         Func<float, bool> atTop = angle => Math.Abs(Mathf.DeltaAngle(angle, top)) < slice / 2;
         Transform label = Enumerable.Range(0, texts.childCount).Select(texts.GetChild)
             .Single(t => atTop(texts.localEulerAngles.z + t.localEulerAngles.z + 180));
-        Assert.Equal(label.GetComponent<Text>().text, Text(s, "ResText"));
+        Assert.Equal(label.GetComponent<Text>().text, s.Text("ResText"));
         int lit = Enumerable.Range(0, items.childCount).Single(i => !items.GetChild(i).GetChild(0).gameObject.activeSelf);
         Assert.True(atTop(-90 + (lit + 0.5f) * slice));
     }
@@ -46,10 +44,10 @@ public class TurntableTests
         string[] results = new[] { 3, 6 }.Select(seed =>
         {
             Session s = new Session("turntable", seed);
-            Assert.Equal("? ? ?", Text(s, "ResText"));
+            Assert.Equal("? ? ?", s.Text("ResText"));
             s.Do("click Point", "wait 5");
             AssertAnswerUnderPointer(s);
-            return Text(s, "ResText");
+            return s.Text("ResText");
         }).ToArray();
         Assert.NotEqual(results[0], results[1]);
     }
@@ -60,7 +58,7 @@ public class TurntableTests
         Session s = new Session("turntable");
         s.Do("click ListBtn", "click Item_1");
         Assert.True(s.Find("GamePage").activeSelf);
-        Assert.Equal("午饭吃什么", Text(s, "TipsNameText"));
+        Assert.Equal("午饭吃什么", s.Text("TipsNameText"));
         string[] answers = { "米饭", "面条", "饺子", "火锅", "沙拉" };
         Assert.Equal(answers.Concat(answers), Children(s, "TextGroup", t => t.GetComponent<Text>().text));
         Assert.Equal(10, s.Find("LineGroup").transform.childCount);
@@ -107,7 +105,7 @@ public class TurntableTests
         Assert.Equal(new[] { "1、午饭吃什么", "2、谁来洗碗" }, Entries(s));
 
         Session again = new Session("turntable", 1, s.DataFolder);
-        Assert.Equal("谁来洗碗", Text(again, "TipsNameText"));
+        Assert.Equal("谁来洗碗", again.Text("TipsNameText"));
         again.Do("click ListBtn");
         Assert.Equal(new[] { "1、午饭吃什么", "2、谁来洗碗" }, Entries(again));
         Assert.True(again.Find("Item_1/Selected").activeSelf);
@@ -144,18 +142,18 @@ public class TurntableTests
     {
         Session s = new Session("turntable");
         s.Do("click ListBtn", "click Item_0/PenBtn", "type Question", "click ModifyOkBtn");
-        Assert.Equal("请输入问题", Text(s, "TiShiText"));
+        Assert.Equal("请输入问题", s.Text("TiShiText"));
         s.Do("type Question 周末去哪儿", "type ModifyContent/2", "click ModifyOkBtn");
-        Assert.Equal("请输入答案", Text(s, "TiShiText"));
+        Assert.Equal("请输入答案", s.Text("TiShiText"));
         for (int i = 0; i < 7; i++)
             s.Do("click AddOneBtn");
         Assert.Equal(14, s.Find("ModifyContent").transform.childCount);
         s.Do("click AddOneBtn");
-        Assert.Equal("答案已达上限", Text(s, "TiShiText"));
+        Assert.Equal("答案已达上限", s.Text("TiShiText"));
         Assert.Equal(14, s.Find("ModifyContent").transform.childCount);
 
         s.Do("click CloseModifyBtn", "click AddBtn", "click AddTemplateBtn", "type Question 吃不吃", "type Answer 吃", "click AddTemplateOkBtn");
-        Assert.Equal("至少输入两个答案", Text(s, "TiShiText"));
+        Assert.Equal("至少输入两个答案", s.Text("TiShiText"));
         Assert.Equal(new[] { "公园", "电影院", "在家" }, Saved()[0].Data);
         Assert.Equal(3, Saved().Length);
     }
