@@ -136,13 +136,13 @@ public class Host
 
     /// <summary>
     /// An object by name or by a path from one, where a number is a child index (Grid/5). Active
-    /// objects come first; send also reaches inactive ones.
+    /// objects that no mask clips come first; send also reaches the others.
     /// </summary>
     public GameObject Find(string path, bool activeOnly)
     {
         string[] steps = path.Split('/');
         List<GameObject> all = Engine.Roots.ToList().SelectMany(r => Tree(r.transform)).Select(t => t.gameObject).ToList();
-        GameObject found = all.FirstOrDefault(g => g.name == steps[0] && g.activeInHierarchy) ?? (activeOnly ? null : all.FirstOrDefault(g => g.name == steps[0]));
+        GameObject found = all.FirstOrDefault(g => g.name == steps[0] && Shown(g.transform)) ?? (activeOnly ? null : all.FirstOrDefault(g => g.name == steps[0]));
         foreach (string step in steps.Skip(1))
         {
             if (found == null)
@@ -152,7 +152,7 @@ public class Host
                 ? (index < t.childCount ? t.GetChild(index).gameObject : null)
                 : t.Find(step)?.gameObject;
         }
-        if (found == null || (activeOnly && !found.activeInHierarchy))
+        if (found == null || (activeOnly && !Shown(found.transform)))
         {
             output.WriteLine("no " + (activeOnly ? "active " : "") + "object " + path);
             return null;
@@ -160,11 +160,23 @@ public class Host
         return found;
     }
 
+    /// <summary>Active and inside every RectMask2D above it, so drawn and hit by a click.</summary>
+    private static bool Shown(Transform t)
+    {
+        for (Transform above = t.parent; above != null; above = above.parent)
+        {
+            RectMask2D mask = above.GetComponent<RectMask2D>();
+            if (mask != null && mask.enabled && !mask.IsRaycastLocationValid(t.position, null))
+                return false;
+        }
+        return t.gameObject.activeInHierarchy;
+    }
+
     private static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => Tree(t.GetChild(i))));
 
     private void Show(Transform t, string indent)
     {
-        if (!t.gameObject.activeInHierarchy)
+        if (!Shown(t))
             return;
         string line = indent + t.name;
         Text text = t.GetComponent<Text>();
@@ -184,6 +196,9 @@ public class Host
         Animator animator = t.GetComponent<Animator>();
         if (animator?.state != null)
             line += " state " + animator.state;
+        AudioSource audio = t.GetComponent<AudioSource>();
+        if (audio != null && audio.isPlaying)
+            line += " playing " + audio.clip.name;
         if (t.position != Vector3.zero)
             line += " at (" + Format(t.position.x) + ", " + Format(t.position.y) + ")";
         if (Math.Abs(Mathf.DeltaAngle(0, t.localEulerAngles.z)) > 0.01f)

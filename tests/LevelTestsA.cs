@@ -125,15 +125,18 @@ public class LevelTestsA
         Assert.Equal(times, game.Sounds().Count(s => s == "sound11"));
     }
 
-    /// <summary>Clicks every tile named diamond, which clears the round.</summary>
+    /// <summary>Whether tile i lies in the inner 4 x 4 cells of 97 that the board's mask shows.</summary>
+    private static bool Inside(Transform grid, int i) => Mathf.Abs(grid.GetChild(i).position.x) < 194 && Mathf.Abs(grid.GetChild(i).position.y) < 194;
+
+    /// <summary>Clicks every tile named diamond inside the mask, which clears the round.</summary>
     private static void ClearRound(Session game, Transform grid)
     {
-        foreach (int i in Named(grid, "diamond"))
+        foreach (int i in Named(grid, "diamond").Where(i => Inside(grid, i)))
             game.Do("click Grid/" + i);
     }
 
     [Fact]
-    public void Lv1_3DiamondsScoreAfterTheShiftsAndAPlainTileEndsTheGame()
+    public void Lv1_3DiamondsScoreAfterTheShiftsTheRingIsOutOfReachAndAPlainTileEndsTheGame()
     {
         Session game = new Session("lv1_3");
         Transform grid = game.Find("Grid").transform;
@@ -144,7 +147,10 @@ public class LevelTestsA
         string score = game.Text("Score");
 
         WaitForClicks(game, 2);
-        int plain = Enumerable.Range(0, 36).First(i => !grid.GetChild(i).name.StartsWith("diamond"));
+        Assert.DoesNotContain("242.5", game.Show().Split("Movers")[0]);
+        Assert.Contains("no active object Grid/0", game.Do("click Grid/0"));
+        Assert.Equal("1", game.Text("TimeOrLife"));
+        int plain = Enumerable.Range(0, 36).First(i => !grid.GetChild(i).name.StartsWith("diamond") && Inside(grid, i));
         game.Do("click Grid/" + plain);
         Assert.Equal("0", game.Text("TimeOrLife"));
         Assert.Equal("-1", game.Text("Change"));
@@ -162,7 +168,7 @@ public class LevelTestsA
         game.Do("wait 0.1");
         Assert.Equal(36, grid.childCount);
         int diamond = Named(grid, "diamond").Single();
-        game.Do("click Grid/0", "click Grid/" + diamond, "wait 3");
+        game.Do("click Grid/" + Enumerable.Range(0, 36).First(i => i != diamond && Inside(grid, i)), "click Grid/" + diamond, "wait 3");
         Assert.Equal("0", game.Text("Score"));
         Assert.Equal("1", game.Text("TimeOrLife"));
 

@@ -147,6 +147,7 @@ public class LevelTestsB
         Session s = new Session("lv3_3", 8);
         Animator plane = s.Get<Animator>("Plane");
         s.Do("wait 0.02");
+        Assert.True(s.Get<AudioSource>("Plane").isPlaying);
         List<string> lives = new List<string> { s.Text("TimeOrLife") };
         List<int> scoredAt = new List<int>();
         string score = "0";
@@ -168,6 +169,7 @@ public class LevelTestsB
 
         s.Do("wait 1.05");
         Assert.False(s.Find("Plane").activeSelf);
+        Assert.False(s.Get<AudioSource>("Plane").isPlaying);
         AssertGameOver(s, "6");
         Assert.Equal(new[] { "sound10", "sound10", "sound10" }, s.Sounds().Where(n => n != "sound4"));
         Assert.Equal(2, s.Sounds().Count(n => n == "sound4"));

@@ -45,7 +45,11 @@ public class TurntableTests
         {
             Session s = new Session("turntable", seed);
             Assert.Equal("? ? ?", s.Text("ResText"));
-            s.Do("click Point", "wait 5");
+            s.Do("click Point", "wait 0.5");
+            Assert.True(s.Get<AudioSource>("Tick(Clone)").isPlaying);
+            for (int i = 0; i < 50 && s.Find("Stop(Clone)") == null; i++)
+                s.Do("wait 0.1");
+            Assert.True(s.Get<AudioSource>("Stop(Clone)").isPlaying);
             AssertAnswerUnderPointer(s);
             return s.Text("ResText");
         }).ToArray();

@@ -227,10 +227,11 @@ namespace UnityEngine
         public AudioClip(string name) => this.name = name;
     }
 
-    /// <summary>Remembers what it plays instead of playing it.</summary>
+    /// <summary>Remembers what it plays instead of playing it; playOnAwake plays the clip as the object wakes.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public bool playOnAwake = true;
         public bool isPlaying;
         public List<AudioClip> played = new List<AudioClip>();
 

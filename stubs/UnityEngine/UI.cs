@@ -101,6 +101,16 @@ namespace UnityEngine.UI
     {
         public UnityEvent onClick = new UnityEvent();
     }
+
+    /// <summary>Clips what lies under it to its rect, centred on its position.</summary>
+    public class RectMask2D : Behaviour
+    {
+        public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
+        {
+            Vector3 half = Vector3.Scale(((RectTransform)transform).sizeDelta, transform.lossyScale) * 0.5f;
+            return Math.Abs(sp.x - transform.position.x) <= Math.Abs(half.x) && Math.Abs(sp.y - transform.position.y) <= Math.Abs(half.y);
+        }
+    }
 }
 
 namespace UnityEngine.Events
