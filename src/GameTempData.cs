@@ -54,9 +54,9 @@ public class GameTempData
 
     for (int i = 0; i < original.Count; i++)
     {
-      // Next excludes its upper bound, so index falls in 0..Count-2. The list is shuffled in
-      // place, and the same instance is returned.
-      index = rm.Next(0, original.Count - 1);
+      // Swaps slot i with one of slots i..Count-1 (Next excludes its upper bound). The list is
+      // shuffled in place, and the same instance is returned.
+      index = rm.Next(i, original.Count);
       if (index != i)
       {
         temp = original[i];

@@ -79,7 +79,7 @@ public class LoadingScene : MonoBehaviour
   /// </summary>
   private void GetPermission()
   {
-    AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayerActivity");
+    using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayerActivity");
     jc.CallStatic<bool>("GetPermission");
   }
   public void GetPermissionOk(string str)

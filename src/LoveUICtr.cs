@@ -91,7 +91,6 @@ public class LoveUICtr : MonoBehaviour
 
 	public void OnStartGame()
 	{
-		UmengSDK.Instance.SetEnent("AllTextGameLookResNum");
 		UmengSDK.Instance.SetEnent("AllTextGameTestNum");
 		LookInfoBtn.SetActive(true);
 		SaveResBtn.SetActive(true);
@@ -265,7 +264,7 @@ public class LoveUICtr : MonoBehaviour
 
 	private void ShowResPage()
 	{
-		
+		UmengSDK.Instance.SetEnent("AllTextGameLookResNum");
 		CallStarkSDK.Instance.ShowInterstitialAd();
 		ScrollViewContent.GetComponent<RectTransform>().localPosition = new Vector3(0, 150, 0);
 		// The content is reset to a fixed position first, so a result seen earlier does not leave

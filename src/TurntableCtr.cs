@@ -187,6 +187,9 @@ public class TurntableCtr : MonoBehaviour
     }
     private void StartTurntable()
     {
+        // A spin that is running is left to finish.
+        if (starting)
+            return;
         for (int index = 0; index < ItemGroup.childCount; ++index)
             ItemGroup.GetChild(index).GetChild(0).gameObject.SetActive(false);
         starting = true;
@@ -244,7 +247,7 @@ public class TurntableCtr : MonoBehaviour
        })).OnComplete((TweenCallback)(() =>
        {
            int num1 = Random.Range(0, 360);
-           float num2 = num1 / 360 * 2f;
+           float num2 = num1 / 360f * 2f;
            ((TweenerCore<Quaternion, Vector3, QuaternionOptions>)Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, (float)(360 + num1)), num2 + 2f, RotateMode.FastBeyond360).SetEase<TweenerCore<Quaternion, Vector3, QuaternionOptions>>(Ease.OutQuart)).OnComplete((TweenCallback)(() =>
            {
                CreateSoundEff(6);

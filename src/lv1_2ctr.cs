@@ -108,7 +108,7 @@ public class lv1_2ctr : MonoBehaviour
         T temp;
         for (int i = 0; i < original.Count; i++)
         {
-            index = ran.Next(0, original.Count - 1);
+            index = ran.Next(i, original.Count);
             if (index != i)
             {
                 temp = original[i];

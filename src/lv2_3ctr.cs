@@ -131,7 +131,8 @@ public class lv2_3ctr : MonoBehaviour
     }
     public void playerMove(int _Type)
     {
-        if (!GameTempData.isplaying)
+        // The pad only moves the player while it is shown on the grid.
+        if (!GameTempData.isplaying || !player.gameObject.activeSelf)
             return;
         switch (_Type)
         {

@@ -177,7 +177,9 @@ public class lv3_3ctr : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D other)
     {
         // Every trigger contact costs one life; at zero the plane explodes and GameOver fires
-        // after one second.
+        // after one second. A plane that has exploded takes no more hits.
+        if (life <= 0)
+            return;
         life--;
         if (life <= 0)
         {

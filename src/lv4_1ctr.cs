@@ -17,6 +17,7 @@ public class lv4_1ctr : MonoBehaviour
     private bool isMouseDown;
     private int soundNum;
     private bool isDown;
+    private bool isReleased;
     private float disx;
 
     void Start()
@@ -41,20 +42,23 @@ public class lv4_1ctr : MonoBehaviour
         target_cube.DOMoveY(-781,1f);
         // Copy of the size; it is written back each frame while the button is held.
         addy = cur_stick.GetComponent<RectTransform>().sizeDelta;
+        isReleased = false;
 
     }
 
     void Update()
     {
         //按下鼠标
-        if(Input.GetMouseButtonDown(0))
+        // Each stick takes one press: none while it turns, the player walks or after the game ends.
+        if(Input.GetMouseButtonDown(0) && !isReleased)
         {
             isMouseDown=true;
         }
          //松开鼠标
-        if(Input.GetMouseButtonUp(0))
+        if(Input.GetMouseButtonUp(0) && isMouseDown)
         {
             isMouseDown=false;
+            isReleased=true;
             cur_stick.DOLocalRotate(new Vector3(0,0,-90),1f);
             // Falls short when the gap exceeds the stick length plus 200. For example, with
             // discube 500, a 250 stick fails (500 > 450) and a 300 stick crosses.

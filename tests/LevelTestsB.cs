@@ -63,6 +63,11 @@ public class LevelTestsB
     public void Lv2_3ExitScoresEveryThirdWinAddsAMonsterAndAMonsterEndsTheGame()
     {
         Session s = new Session("lv2_3");
+        // While the player is hidden the pad moves nothing: walking to the exit from cell 0 scores no point.
+        s.Do("wait 0.1");
+        List<string> early = Path(0, Cells(s, "ImgSP1").Single(), Cells(s, "ImgSP0"));
+        s.Do(early.DefaultIfEmpty("Up").Select(move => "click " + move).ToArray());
+        Assert.Equal("0", s.Text("Score"));
         for (int round = 1; round <= 4; round++)
         {
             RunUntil(s, () => s.Find("Player").activeSelf);
@@ -218,7 +223,14 @@ public class LevelTestsB
         Session s = new Session("lv4_1");
         s.Do("wait 1");
         Hold(s, (int)(Gap(s) - 100) / 3);
+        // A press while the stick turns or the player walks neither grows it nor moves again.
+        float length = StickLength(s);
+        s.Do("wait 0.5");
+        Hold(s, 10);
+        Assert.Equal(length, StickLength(s));
         RunUntil(s, () => s.Text("Score") == "1");
+        s.Do("wait 2");
+        Assert.Equal("1", s.Text("Score"));
         Assert.Equal(-350, s.Find("Player").transform.position.x, 1);
 
         s.Do("wait 1");
@@ -228,6 +240,8 @@ public class LevelTestsB
         Assert.Equal("0", s.Text("TimeOrLife"));
         Assert.NotNull(Stick(s).GetComponent<Rigidbody2D>());
         Assert.Null(s.Get<Rigidbody2D>("Player"));
+        Hold(s, 10);
+        Assert.Equal(3, StickLength(s));
         Assert.Equal(new[] { "sound9", "sound18", "sound10" }, s.Sounds().Distinct());
     }
 

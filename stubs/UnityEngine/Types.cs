@@ -253,7 +253,7 @@ namespace UnityEngine
     }
 
     /// <summary>There is no Android here: a call is logged and returns the default.</summary>
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         private readonly string className;
         public AndroidJavaClass(string className) => this.className = className;
@@ -263,6 +263,9 @@ namespace UnityEngine
             Debug.Log("AndroidJavaClass " + className + "." + methodName + ": no Android here");
             return default;
         }
+
+        // No Java class is held here, so there is nothing to release.
+        public void Dispose() { }
     }
 
     public class Collider2D : Behaviour
