@@ -18,7 +18,7 @@ public class LoadingScene : MonoBehaviour
   private bool isloading = true;//加载中
   private void Awake()
   {
-    GameTempData.useID = SystemInfo.deviceUniqueIdentifier.ToString();
+    GameTempData.useID = SystemInfo.deviceUniqueIdentifier;
     // Substring throws if the device id is shorter than 32 characters.
     GameTempData.useID32 = GameTempData.useID.Substring(0, 32);
     // Users who already agreed skip the privacy panel and run the same steps as the "agreexy"

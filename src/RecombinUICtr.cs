@@ -101,7 +101,7 @@ public class RecombinUICtr : MonoBehaviour
 
         numText.text = currAnswerCount.ToString();
         // Progress is question n of 6, e.g. the first question fills 1/6 ≈ 0.167.
-        progress.fillAmount = (float)currAnswerCount / 6f;
+        progress.fillAmount = currAnswerCount / 6f;
 
         //打乱重排
         for (int i = 0; i < QusTextIndexs.Length; i++)
@@ -257,7 +257,7 @@ public class RecombinUICtr : MonoBehaviour
             Answers[2].text = AnswerTexts3[QusTextIndexs[currAnswerCount - 1]];
 
             numText.text = currAnswerCount.ToString();
-            progress.fillAmount = (float)currAnswerCount / 6f;
+            progress.fillAmount = currAnswerCount / 6f;
         }
     }
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -68,7 +66,7 @@ public class TurntableCtr : MonoBehaviour
         if (data == "0")
         {
             PlayerInitDataObj = JsonUtility.FromJson<AllDataModel>(PlayerInitData.text);
-            SaveData(JsonUtility.ToJson((object)PlayerInitDataObj));
+            SaveData(JsonUtility.ToJson(PlayerInitDataObj));
             PlayerInitDataToPlayData();
         }
         else
@@ -88,7 +86,7 @@ public class TurntableCtr : MonoBehaviour
         if (PlayerInitDataObj.AllData.Length == 0)
         {
             PlayerInitDataObj = JsonUtility.FromJson<AllDataModel>(PlayerInitData.text);
-            SaveData(JsonUtility.ToJson((object)PlayerInitDataObj));
+            SaveData(JsonUtility.ToJson(PlayerInitDataObj));
             PlayerInitDataToPlayData();
         }
         else
@@ -144,7 +142,7 @@ public class TurntableCtr : MonoBehaviour
         PlayerPrefs.SetInt("currSelectIndex", currSelectIndex);
         PlayerData.PlayerAllData.RemoveAt(index);
         PlayDataToPlayerInitData();
-        SaveData(JsonUtility.ToJson((object)PlayerInitDataObj));
+        SaveData(JsonUtility.ToJson(PlayerInitDataObj));
         ShowCheckPage();
         // The list is rebuilt in edit mode, so delete buttons are shown again and selection marks
         // are hidden.
@@ -166,7 +164,7 @@ public class TurntableCtr : MonoBehaviour
     }
     public void CreateSoundEff(int index)
     {
-        Object.Destroy((Object)Object.Instantiate<GameObject>(Prefabs[index]), 1f);
+        Destroy(Instantiate(Prefabs[index]), 1f);
     }
     public void ShowTiShi(string str)
     {
@@ -177,7 +175,7 @@ public class TurntableCtr : MonoBehaviour
     private void HideTiShi() => TiShi.SetActive(false);
     public IEnumerator DelayFuc(System.Action action, float delaySeconds)
     {
-        yield return (object)new WaitForSeconds(delaySeconds);
+        yield return new WaitForSeconds(delaySeconds);
         action();
     }
     public void OnPointBtn()
@@ -228,48 +226,45 @@ public class TurntableCtr : MonoBehaviour
     private void DoTweenTRot()
     {
         int tempZ = 0;
-        ((TweenerCore<Quaternion, Vector3, QuaternionOptions>)Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, 720f), 0.5f, RotateMode.FastBeyond360).SetEase<TweenerCore<Quaternion, Vector3, QuaternionOptions>>(Ease.Linear)).OnUpdate((TweenCallback)(() =>
+        Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, 720f), 0.5f, RotateMode.FastBeyond360).SetEase(Ease.Linear).OnUpdate(() =>
        {
-           int num = tempZ;
-           tempZ = num + 1;
+           tempZ++;
            // A tick sound plays on every second update. The final slow phase plays one only every
            // tenth update.
            if (tempZ % 2 != 0)
                return;
            CreateSoundEff(5);
-       })).OnComplete((TweenCallback)(() => ((TweenerCore<Quaternion, Vector3, QuaternionOptions>)Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, 720f), 1f, RotateMode.FastBeyond360).SetEase<TweenerCore<Quaternion, Vector3, QuaternionOptions>>(Ease.Linear)).OnUpdate((TweenCallback)(() =>
+       }).OnComplete(() => Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, 720f), 1f, RotateMode.FastBeyond360).SetEase(Ease.Linear).OnUpdate(() =>
        {
-           int num = tempZ;
-           tempZ = num + 1;
+           tempZ++;
            if (tempZ % 2 != 0)
                return;
            CreateSoundEff(5);
-       })).OnComplete((TweenCallback)(() =>
+       }).OnComplete(() =>
        {
            int num1 = Random.Range(0, 360);
            float num2 = num1 / 360f * 2f;
-           ((TweenerCore<Quaternion, Vector3, QuaternionOptions>)Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, (float)(360 + num1)), num2 + 2f, RotateMode.FastBeyond360).SetEase<TweenerCore<Quaternion, Vector3, QuaternionOptions>>(Ease.OutQuart)).OnComplete((TweenCallback)(() =>
+           Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, 360 + num1), num2 + 2f, RotateMode.FastBeyond360).SetEase(Ease.OutQuart).OnComplete(() =>
            {
                CreateSoundEff(6);
                ShowItemChild(curTargetIndex - offset * 2);
                // starting is cleared only after the result is shown, because ShowItemChild does
                // nothing when it is false.
                starting = false;
-           })).OnUpdate((TweenCallback)(() =>
+           }).OnUpdate(() =>
            {
-               int num3 = tempZ;
-               tempZ = num3 + 1;
+               tempZ++;
                if (tempZ % 10 != 0)
                    return;
                CreateSoundEff(5);
-           }));
-       }))));
+           });
+       }));
     }
     private IEnumerator IETurntableSoundEff()
     {
         while (true)
         {
-            yield return (object)new WaitForSeconds(0.5f);
+            yield return new WaitForSeconds(0.5f);
             CreateSoundEff(5);
         }
     }
@@ -282,12 +277,12 @@ public class TurntableCtr : MonoBehaviour
         int currRotZ = (int)Turntab.transform.localEulerAngles.z % 360;
         while (num < 3)
         {
-            yield return (object)new WaitForSeconds(0.01f);
+            yield return new WaitForSeconds(0.01f);
             speed += 2 * num;
             currRotZ += speed;
             if (speed % 5 == 0)
                 CreateSoundEff(5);
-            Turntab.transform.localEulerAngles = new Vector3(0.0f, 0.0f, (float)currRotZ);
+            Turntab.transform.localEulerAngles = new Vector3(0.0f, 0.0f, currRotZ);
             if (currRotZ > 360)
             {
                 ++num;
@@ -296,19 +291,19 @@ public class TurntableCtr : MonoBehaviour
         }
         while (speed > 0)
         {
-            yield return (object)new WaitForSeconds(0.01f);
+            yield return new WaitForSeconds(0.01f);
             --speed;
             currRotZ += speed;
             if (speed % 5 == 0)
                 CreateSoundEff(5);
-            Turntab.transform.localEulerAngles = new Vector3(0.0f, 0.0f, (float)currRotZ);
+            Turntab.transform.localEulerAngles = new Vector3(0.0f, 0.0f, currRotZ);
             if (currRotZ > 360)
             {
                 --num;
                 currRotZ %= 360;
             }
         }
-        yield return (object)new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(0.5f);
         for (int index = 0; index < ItemGroup.childCount; ++index)
         {
             if (index != 3)
@@ -346,9 +341,9 @@ public class TurntableCtr : MonoBehaviour
     private void CreateLine(int count, List<string> data)
     {
         for (int index = 0; index < LineGroup.transform.childCount; ++index)
-            Object.Destroy((Object)LineGroup.transform.GetChild(index).gameObject);
+            Destroy(LineGroup.transform.GetChild(index).gameObject);
         for (int index = 0; index < TextGroup.transform.childCount; ++index)
-            Object.Destroy((Object)TextGroup.transform.GetChild(index).gameObject);
+            Destroy(TextGroup.transform.GetChild(index).gameObject);
         int num1 = -1;
         int num3 = count - 1;
         int num4 = 8;
@@ -396,13 +391,13 @@ public class TurntableCtr : MonoBehaviour
             ++num1;
             if (num1 > num3)
                 num1 = 0;
-            GameObject gameObject1 = Object.Instantiate<GameObject>(this.Prefabs[4]);
+            GameObject gameObject1 = Instantiate(Prefabs[4]);
             gameObject1.name = "Line_" + index1.ToString();
             gameObject1.transform.parent = LineGroup.transform;
             gameObject1.GetComponent<RectTransform>().localPosition = Vector3.zero;
             // Line n sits at the end of slice n. With 8 slots, line 0 is at 45 degrees.
             gameObject1.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 360f / num4 * (index1 + 1f));
-            GameObject gameObject2 = Object.Instantiate<GameObject>(this.Prefabs[3]);
+            GameObject gameObject2 = Instantiate(Prefabs[3]);
             gameObject2.name = "Text_" + index1.ToString();
             gameObject2.transform.parent = TextGroup.transform;
             gameObject2.GetComponent<Text>().text = data[num1];
@@ -419,7 +414,7 @@ public class TurntableCtr : MonoBehaviour
     private void CreateImage(int count)
     {
         for (int index = 0; index < ItemGroup.childCount; ++index)
-            Object.Destroy((Object)ItemGroup.GetChild(index).gameObject);
+            Destroy(ItemGroup.GetChild(index).gameObject);
         int num1 = -1;
         // The prefab index is capped at 9, so ItemPrefabs needs at least 10 entries once there are
         // 10 or more answers. With 8 or fewer, count entries are enough.
@@ -436,13 +431,13 @@ public class TurntableCtr : MonoBehaviour
             ++num1;
             if (num1 > num3)
                 num1 = 0;
-            GameObject gameObject = Object.Instantiate<GameObject>(ItemPrefabs[num1]);
+            GameObject gameObject = Instantiate(ItemPrefabs[num1]);
             gameObject.name = "item_" + index.ToString();
             gameObject.transform.parent = ItemGroup;
             gameObject.GetComponent<RectTransform>().localPosition = Vector3.zero;
             // Each later image is filled less and drawn on top. With 8 slots, item_2 fills 0.75,
             // which leaves one slice of each colour visible.
-            float num5 = 1f - (float)index * (1f / (float)num4);
+            float num5 = 1f - index * (1f / num4);
             gameObject.GetComponent<Image>().fillAmount = num5;
             // Child 0 is the darkening overlay and must have the same fill as its slice.
             gameObject.transform.GetChild(0).GetComponent<Image>().fillAmount = num5;
@@ -458,11 +453,11 @@ public class TurntableCtr : MonoBehaviour
         if (CheckContent.transform.childCount > 0)
         {
             for (int index = 0; index < CheckContent.transform.childCount; ++index)
-                Object.Destroy((Object)CheckContent.transform.GetChild(index).gameObject);
+                Destroy(CheckContent.transform.GetChild(index).gameObject);
         }
         for (int index = 0; index < PlayerData.PlayerAllData.Count; ++index)
         {
-            GameObject gameObject = Object.Instantiate<GameObject>(Prefabs[1]);
+            GameObject gameObject = Instantiate(Prefabs[1]);
             gameObject.transform.parent = CheckContent.transform;
             gameObject.name = "Item_" + index.ToString();
             gameObject.GetComponentInChildren<Text>().text = (index + 1).ToString() + "、" + PlayerData.PlayerAllData[index].Name;
@@ -470,7 +465,7 @@ public class TurntableCtr : MonoBehaviour
                 gameObject.transform.Find("Selected").gameObject.SetActive(true);
         }
         PlayDataToPlayerInitData();
-        SaveData(JsonUtility.ToJson((object)PlayerInitDataObj));
+        SaveData(JsonUtility.ToJson(PlayerInitDataObj));
     }
     /// <summary>
     /// ModifyContent layout: child 0 is the question, child 1 is the first answer, extra answers
@@ -483,7 +478,7 @@ public class TurntableCtr : MonoBehaviour
         if (ModifyContent.transform.childCount > 5)
         {
             for (int childIndex = 2; childIndex < ModifyContent.transform.childCount - 3; ++childIndex)
-                Object.Destroy((Object)ModifyContent.transform.GetChild(childIndex).gameObject);
+                Destroy(ModifyContent.transform.GetChild(childIndex).gameObject);
         }
         if (isPlayerPage)
         {
@@ -495,7 +490,7 @@ public class TurntableCtr : MonoBehaviour
             ModifyContent.transform.GetChild(1).GetComponentInChildren<InputField>().text = PlayerData.PlayerAllData[index].Data[0];
             for (int index1 = 1; index1 < PlayerData.PlayerAllData[index].Data.Count; ++index1)
             {
-                GameObject gameObject = Object.Instantiate<GameObject>(Prefabs[0]);
+                GameObject gameObject = Instantiate(Prefabs[0]);
                 gameObject.transform.parent = ModifyContent.transform;
                 // Each extra answer goes right after the previous one, which keeps the fixed
                 // trailing children at the end.
@@ -510,7 +505,7 @@ public class TurntableCtr : MonoBehaviour
             ModifyContent.transform.GetChild(1).GetComponentInChildren<InputField>().text = SystemDataObj.AllData[index].Data[0];
             for (int index2 = 1; index2 < SystemDataObj.AllData[index].Data.Length; ++index2)
             {
-                GameObject gameObject = Object.Instantiate<GameObject>(Prefabs[0]);
+                GameObject gameObject = Instantiate(Prefabs[0]);
                 gameObject.transform.parent = ModifyContent.transform;
                 gameObject.transform.SetSiblingIndex(ModifyContent.transform.GetChild(1).GetSiblingIndex() + index2);
                 gameObject.GetComponentInChildren<InputField>().text = SystemDataObj.AllData[index].Data[index2];
@@ -541,24 +536,24 @@ public class TurntableCtr : MonoBehaviour
     {
         CallStarkSDK.Instance.ShowVideoAd(() =>
             {
-                Debug.Log((object)"视频播放完成");
+                Debug.Log("视频播放完成");
                 ShowPage(4, true);
                 AddContent.transform.GetChild(0).GetComponentInChildren<InputField>().text = "";
                 AddContent.transform.GetChild(1).GetComponentInChildren<InputField>().text = "";
                 if (AddContent.transform.childCount <= 5)
                     return;
                 for (int index = 2; index < AddContent.transform.childCount - 3; ++index)
-                    Object.Destroy((Object)AddContent.transform.GetChild(index).gameObject);
+                    Destroy(AddContent.transform.GetChild(index).gameObject);
             }, (errCode, errMsg) =>
             {
-                Debug.Log((object)(errCode + "-播放视频错误-" + errMsg));
+                Debug.Log(errCode + "-播放视频错误-" + errMsg);
                 ShowPage(4, true);
                 AddContent.transform.GetChild(0).GetComponentInChildren<InputField>().text = "";
                 AddContent.transform.GetChild(1).GetComponentInChildren<InputField>().text = "";
                 if (AddContent.transform.childCount <= 5)
                     return;
                 for (int index = 2; index < AddContent.transform.childCount - 3; ++index)
-                    Object.Destroy((Object)AddContent.transform.GetChild(index).gameObject);
+                    Destroy(AddContent.transform.GetChild(index).gameObject);
             });
     }
     public void OnCloseModifyBtn()
@@ -651,7 +646,7 @@ public class TurntableCtr : MonoBehaviour
         }
         else
         {
-            GameObject gameObject = Object.Instantiate<GameObject>(Prefabs[0]);
+            GameObject gameObject = Instantiate(Prefabs[0]);
             gameObject.transform.parent = selectedGameObject.transform.parent;
             // The new row takes the button's place and pushes the button down, so rows always come
             // before the add button.
@@ -665,13 +660,13 @@ public class TurntableCtr : MonoBehaviour
         // The switch's state is read from the knob position: -25 is on and 25 is off.
         if (selectedGameObject.GetComponent<RectTransform>().localPosition.x == -25f)
         {
-            selectedGameObject.transform.parent.GetComponent<Image>().color = (Color)(Vector4)new Vector4(0.0f, (float)byte.MaxValue, 0.0f, (float)byte.MaxValue);
+            selectedGameObject.transform.parent.GetComponent<Image>().color = new Vector4(0.0f, 255f, 0.0f, 255f);
             selectedGameObject.GetComponent<RectTransform>().localPosition = new Vector3(25f, -2f, 0.0f);
             enableReGet = false;
         }
         else
         {
-            selectedGameObject.transform.parent.GetComponent<Image>().color = (Color)(Vector4)new Vector4((float)byte.MaxValue, (float)byte.MaxValue, (float)byte.MaxValue, (float)byte.MaxValue);
+            selectedGameObject.transform.parent.GetComponent<Image>().color = new Vector4(255f, 255f, 255f, 255f);
             selectedGameObject.GetComponent<RectTransform>().localPosition = new Vector3(-25f, -2f, 0.0f);
             enableReGet = true;
         }
@@ -706,7 +701,7 @@ public class TurntableCtr : MonoBehaviour
     {
         // All five pages are hidden first, so Pages must hold at least five entries.
         for (int index1 = 0; index1 < 5; ++index1)
-            this.Pages[index1].SetActive(false);
-        this.Pages[index].SetActive(isShow);
+            Pages[index1].SetActive(false);
+        Pages[index].SetActive(isShow);
     }
 }
