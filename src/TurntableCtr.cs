@@ -91,16 +91,16 @@ public class TurntableCtr : MonoBehaviour
         }
         else
         {
-            for (int index1 = 0; index1 < PlayerInitDataObj.AllData.Length; ++index1)
+            for (int i = 0; i < PlayerInitDataObj.AllData.Length; ++i)
             {
                 PlayerModelData playerModelData = new PlayerModelData
                 {
-                    Name = PlayerInitDataObj.AllData[index1].Name,
-                    IsReGet = PlayerInitDataObj.AllData[index1].IsReGet
+                    Name = PlayerInitDataObj.AllData[i].Name,
+                    IsReGet = PlayerInitDataObj.AllData[i].IsReGet
                 };
                 playerModelData.Data = new List<string>();
-                for (int index2 = 0; index2 < PlayerInitDataObj.AllData[index1].Data.Length; ++index2)
-                    playerModelData.Data.Add(PlayerInitDataObj.AllData[index1].Data[index2]);
+                for (int j = 0; j < PlayerInitDataObj.AllData[i].Data.Length; ++j)
+                    playerModelData.Data.Add(PlayerInitDataObj.AllData[i].Data[j]);
                 PlayerData.PlayerAllData.Add(playerModelData);
             }
         }
@@ -112,17 +112,17 @@ public class TurntableCtr : MonoBehaviour
     private void PlayDataToPlayerInitData()
     {
         PlayerInitDataObj.AllData = new ModelData[PlayerData.PlayerAllData.Count];
-        for (int index1 = 0; index1 < PlayerData.PlayerAllData.Count; ++index1)
+        for (int i = 0; i < PlayerData.PlayerAllData.Count; ++i)
         {
             ModelData modelData = new ModelData
             {
-                Name = PlayerData.PlayerAllData[index1].Name,
-                IsReGet = PlayerData.PlayerAllData[index1].IsReGet,
-                Data = new string[PlayerData.PlayerAllData[index1].Data.Count]
+                Name = PlayerData.PlayerAllData[i].Name,
+                IsReGet = PlayerData.PlayerAllData[i].IsReGet,
+                Data = new string[PlayerData.PlayerAllData[i].Data.Count]
             };
-            for (int index2 = 0; index2 < PlayerData.PlayerAllData[index1].Data.Count; ++index2)
-                modelData.Data[index2] = PlayerData.PlayerAllData[index1].Data[index2];
-            PlayerInitDataObj.AllData[index1] = modelData;
+            for (int j = 0; j < PlayerData.PlayerAllData[i].Data.Count; ++j)
+                modelData.Data[j] = PlayerData.PlayerAllData[i].Data[j];
+            PlayerInitDataObj.AllData[i] = modelData;
         }
     }
     public void SaveData(string data)
@@ -146,10 +146,10 @@ public class TurntableCtr : MonoBehaviour
         ShowCheckPage();
         // The list is rebuilt in edit mode, so delete buttons are shown again and selection marks
         // are hidden.
-        for (int index1 = 0; index1 < CheckContent.transform.childCount; ++index1)
+        for (int i = 0; i < CheckContent.transform.childCount; ++i)
         {
-            CheckContent.transform.GetChild(index1).Find("Selected").gameObject.SetActive(false);
-            CheckContent.transform.GetChild(index1).Find("DeleteBtn").gameObject.SetActive(true);
+            CheckContent.transform.GetChild(i).Find("Selected").gameObject.SetActive(false);
+            CheckContent.transform.GetChild(i).Find("DeleteBtn").gameObject.SetActive(true);
         }
     }
     public void InitGame()
@@ -203,12 +203,12 @@ public class TurntableCtr : MonoBehaviour
         // their clip within that time.
         if (index < 0)
             index = ItemGroup.transform.childCount + index;
-        for (int index1 = 0; index1 < ItemGroup.childCount; ++index1)
+        for (int i = 0; i < ItemGroup.childCount; ++i)
         {
             // Child 0 of each slice is its dark overlay, so every slice except the chosen one is
             // dimmed.
-            if (index1 != index)
-                ItemGroup.GetChild(index1).GetChild(0).gameObject.SetActive(true);
+            if (i != index)
+                ItemGroup.GetChild(i).GetChild(0).gameObject.SetActive(true);
         }
     }
     public void SetResText(int index)
@@ -242,9 +242,9 @@ public class TurntableCtr : MonoBehaviour
            CreateSoundEff(5);
        }).OnComplete(() =>
        {
-           int num1 = Random.Range(0, 360);
-           float num2 = num1 / 360f * 2f;
-           Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, 360 + num1), num2 + 2f, RotateMode.FastBeyond360).SetEase(Ease.OutQuart).OnComplete(() =>
+           int extraAngle = Random.Range(0, 360);
+           float extraTime = extraAngle / 360f * 2f;
+           Turntab.transform.DOLocalRotate(new Vector3(0.0f, 0.0f, 360 + extraAngle), extraTime + 2f, RotateMode.FastBeyond360).SetEase(Ease.OutQuart).OnComplete(() =>
            {
                CreateSoundEff(6);
                ShowItemChild(curTargetIndex - offset * 2);
@@ -270,22 +270,22 @@ public class TurntableCtr : MonoBehaviour
     }
     private IEnumerator IETurntable()
     {
-        int num = 1;
+        int turns = 1;
         int speed = 1;
         // This coroutine turns the wheel by hand: it speeds up over about two turns and then slows
         // by one degree per step until it stops.
         int currRotZ = (int)Turntab.transform.localEulerAngles.z % 360;
-        while (num < 3)
+        while (turns < 3)
         {
             yield return new WaitForSeconds(0.01f);
-            speed += 2 * num;
+            speed += 2 * turns;
             currRotZ += speed;
             if (speed % 5 == 0)
                 CreateSoundEff(5);
             Turntab.transform.localEulerAngles = new Vector3(0.0f, 0.0f, currRotZ);
             if (currRotZ > 360)
             {
-                ++num;
+                ++turns;
                 currRotZ %= 360;
             }
         }
@@ -299,7 +299,7 @@ public class TurntableCtr : MonoBehaviour
             Turntab.transform.localEulerAngles = new Vector3(0.0f, 0.0f, currRotZ);
             if (currRotZ > 360)
             {
-                --num;
+                --turns;
                 currRotZ %= 360;
             }
         }
@@ -324,10 +324,9 @@ public class TurntableCtr : MonoBehaviour
         currSelectIndex = index;
         // The wheel is reset to zero so a new layout does not start at an old resting angle.
         Turntab.GetComponent<RectTransform>().localEulerAngles = Vector3.zero;
-        for (int index1 = 0; index1 < ItemGroup.childCount; ++index1)
-            ItemGroup.GetChild(index1).GetChild(0).gameObject.SetActive(false);
-        string textPrefab = PlayerData.PlayerAllData[index].Name;
-        TipsNameText.text = textPrefab;
+        for (int i = 0; i < ItemGroup.childCount; ++i)
+            ItemGroup.GetChild(i).GetChild(0).gameObject.SetActive(false);
+        TipsNameText.text = PlayerData.PlayerAllData[index].Name;
         ResText.text = "? ? ?";
         CreateImage(PlayerData.PlayerAllData[index].Data.Count);
         CreateLine(PlayerData.PlayerAllData[index].Data.Count, PlayerData.PlayerAllData[index].Data);
@@ -344,35 +343,35 @@ public class TurntableCtr : MonoBehaviour
             Destroy(LineGroup.transform.GetChild(index).gameObject);
         for (int index = 0; index < TextGroup.transform.childCount; ++index)
             Destroy(TextGroup.transform.GetChild(index).gameObject);
-        int num1 = -1;
-        int num3 = count - 1;
-        int num4 = 8;
+        int answerIndex = -1;
+        int lastAnswer = count - 1;
+        int slotCount = 8;
         // offset is reset here and then changed for some slot counts. The spin result uses it
         // through curTargetIndex - offset * 2, so it must match the layout.
         offset = 2;
         if (count == 3 || count == 6)
         {
-            num4 = 12;
+            slotCount = 12;
             offset = 3;
         }
         if (count == 5 || count == 7)
-            num4 = count * 2;
+            slotCount = count * 2;
         if (count > 8)
-            num4 = count;
+            slotCount = count;
         // Only a 9-answer wheel gets 9 slots. The groups are rotated so labels and lines line up
         // with the image slices for that odd count.
-        if (num4 == 9)
+        if (slotCount == 9)
         {
             TextGroup.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 10f);
             LineGroup.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 20f);
         }
-        else if (num4 == 10)
+        else if (slotCount == 10)
         {
             offset = 3;
             TextGroup.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 18f);
             LineGroup.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
         }
-        else if (num4 == 14)
+        else if (slotCount == 14)
         {
             // 14 slots come from 7 answers. 12.857 is 360/14/2, half of one slice.
             offset = 4;
@@ -384,27 +383,27 @@ public class TurntableCtr : MonoBehaviour
             TextGroup.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
             LineGroup.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 0.0f);
         }
-        // num1 counts 0..count-1 and then wraps, so with 8 slots and 3 answers the labels read
-        // 0,1,2,0,1,2,0,1.
-        for (int index1 = 0; index1 < num4; ++index1)
+        // answerIndex counts 0..count-1 and then wraps, so with 8 slots and 3 answers the labels
+        // read 0,1,2,0,1,2,0,1.
+        for (int i = 0; i < slotCount; ++i)
         {
-            ++num1;
-            if (num1 > num3)
-                num1 = 0;
-            GameObject gameObject1 = Instantiate(Prefabs[4]);
-            gameObject1.name = "Line_" + index1.ToString();
-            gameObject1.transform.parent = LineGroup.transform;
-            gameObject1.GetComponent<RectTransform>().localPosition = Vector3.zero;
+            ++answerIndex;
+            if (answerIndex > lastAnswer)
+                answerIndex = 0;
+            GameObject line = Instantiate(Prefabs[4]);
+            line.name = "Line_" + i.ToString();
+            line.transform.parent = LineGroup.transform;
+            line.GetComponent<RectTransform>().localPosition = Vector3.zero;
             // Line n sits at the end of slice n. With 8 slots, line 0 is at 45 degrees.
-            gameObject1.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 360f / num4 * (index1 + 1f));
-            GameObject gameObject2 = Instantiate(Prefabs[3]);
-            gameObject2.name = "Text_" + index1.ToString();
-            gameObject2.transform.parent = TextGroup.transform;
-            gameObject2.GetComponent<Text>().text = data[num1];
-            gameObject2.GetComponent<RectTransform>().localPosition = Vector3.zero;
+            line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 360f / slotCount * (i + 1f));
+            GameObject label = Instantiate(Prefabs[3]);
+            label.name = "Text_" + i.ToString();
+            label.transform.parent = TextGroup.transform;
+            label.GetComponent<Text>().text = data[answerIndex];
+            label.GetComponent<RectTransform>().localPosition = Vector3.zero;
             // Each label sits at the middle of its slice. With 8 slots, label 0 is at 45 - 22.5 =
             // 22.5 degrees.
-            gameObject2.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 360f / num4 * (index1 + 1f) - 360f / num4 / 2f);
+            label.GetComponent<RectTransform>().localEulerAngles = new Vector3(0.0f, 0.0f, 360f / slotCount * (i + 1f) - 360f / slotCount / 2f);
         }
     }
     /// <summary>
@@ -415,32 +414,32 @@ public class TurntableCtr : MonoBehaviour
     {
         for (int index = 0; index < ItemGroup.childCount; ++index)
             Destroy(ItemGroup.GetChild(index).gameObject);
-        int num1 = -1;
+        int prefabIndex = -1;
         // The prefab index is capped at 9, so ItemPrefabs needs at least 10 entries once there are
         // 10 or more answers. With 8 or fewer, count entries are enough.
-        int num3 = count >= 10 ? 9 : count - 1;
-        int num4 = 8;
+        int lastPrefab = count >= 10 ? 9 : count - 1;
+        int slotCount = 8;
         if (count == 3 || count == 6)
-            num4 = 12;
+            slotCount = 12;
         if (count == 5 || count == 7)
-            num4 = count * 2;
+            slotCount = count * 2;
         if (count > 8)
-            num4 = count;
-        for (int index = 0; index < num4; ++index)
+            slotCount = count;
+        for (int index = 0; index < slotCount; ++index)
         {
-            ++num1;
-            if (num1 > num3)
-                num1 = 0;
-            GameObject gameObject = Instantiate(ItemPrefabs[num1]);
-            gameObject.name = "item_" + index.ToString();
-            gameObject.transform.parent = ItemGroup;
-            gameObject.GetComponent<RectTransform>().localPosition = Vector3.zero;
+            ++prefabIndex;
+            if (prefabIndex > lastPrefab)
+                prefabIndex = 0;
+            GameObject item = Instantiate(ItemPrefabs[prefabIndex]);
+            item.name = "item_" + index.ToString();
+            item.transform.parent = ItemGroup;
+            item.GetComponent<RectTransform>().localPosition = Vector3.zero;
             // Each later image is filled less and drawn on top. With 8 slots, item_2 fills 0.75,
             // which leaves one slice of each colour visible.
-            float num5 = 1f - index * (1f / num4);
-            gameObject.GetComponent<Image>().fillAmount = num5;
+            float fill = 1f - index * (1f / slotCount);
+            item.GetComponent<Image>().fillAmount = fill;
             // Child 0 is the darkening overlay and must have the same fill as its slice.
-            gameObject.transform.GetChild(0).GetComponent<Image>().fillAmount = num5;
+            item.transform.GetChild(0).GetComponent<Image>().fillAmount = fill;
         }
     }
     /// <summary>
@@ -457,12 +456,12 @@ public class TurntableCtr : MonoBehaviour
         }
         for (int index = 0; index < PlayerData.PlayerAllData.Count; ++index)
         {
-            GameObject gameObject = Instantiate(Prefabs[1]);
-            gameObject.transform.parent = CheckContent.transform;
-            gameObject.name = "Item_" + index.ToString();
-            gameObject.GetComponentInChildren<Text>().text = (index + 1).ToString() + "、" + PlayerData.PlayerAllData[index].Name;
+            GameObject item = Instantiate(Prefabs[1]);
+            item.transform.parent = CheckContent.transform;
+            item.name = "Item_" + index.ToString();
+            item.GetComponentInChildren<Text>().text = (index + 1).ToString() + "、" + PlayerData.PlayerAllData[index].Name;
             if (index == currSelectIndex)
-                gameObject.transform.Find("Selected").gameObject.SetActive(true);
+                item.transform.Find("Selected").gameObject.SetActive(true);
         }
         PlayDataToPlayerInitData();
         SaveData(JsonUtility.ToJson(PlayerInitDataObj));
@@ -488,14 +487,14 @@ public class TurntableCtr : MonoBehaviour
             // Data[0] must exist. Saved questions always have at least two answers because of the
             // OK-button checks.
             ModifyContent.transform.GetChild(1).GetComponentInChildren<InputField>().text = PlayerData.PlayerAllData[index].Data[0];
-            for (int index1 = 1; index1 < PlayerData.PlayerAllData[index].Data.Count; ++index1)
+            for (int i = 1; i < PlayerData.PlayerAllData[index].Data.Count; ++i)
             {
-                GameObject gameObject = Instantiate(Prefabs[0]);
-                gameObject.transform.parent = ModifyContent.transform;
+                GameObject row = Instantiate(Prefabs[0]);
+                row.transform.parent = ModifyContent.transform;
                 // Each extra answer goes right after the previous one, which keeps the fixed
                 // trailing children at the end.
-                gameObject.transform.SetSiblingIndex(ModifyContent.transform.GetChild(1).GetSiblingIndex() + index1);
-                gameObject.GetComponentInChildren<InputField>().text = PlayerData.PlayerAllData[index].Data[index1];
+                row.transform.SetSiblingIndex(ModifyContent.transform.GetChild(1).GetSiblingIndex() + i);
+                row.GetComponentInChildren<InputField>().text = PlayerData.PlayerAllData[index].Data[i];
             }
         }
         else
@@ -503,12 +502,12 @@ public class TurntableCtr : MonoBehaviour
             isCheckModify = false;
             ModifyContent.transform.GetChild(0).GetComponentInChildren<InputField>().text = SystemDataObj.AllData[index].Name;
             ModifyContent.transform.GetChild(1).GetComponentInChildren<InputField>().text = SystemDataObj.AllData[index].Data[0];
-            for (int index2 = 1; index2 < SystemDataObj.AllData[index].Data.Length; ++index2)
+            for (int i = 1; i < SystemDataObj.AllData[index].Data.Length; ++i)
             {
-                GameObject gameObject = Instantiate(Prefabs[0]);
-                gameObject.transform.parent = ModifyContent.transform;
-                gameObject.transform.SetSiblingIndex(ModifyContent.transform.GetChild(1).GetSiblingIndex() + index2);
-                gameObject.GetComponentInChildren<InputField>().text = SystemDataObj.AllData[index].Data[index2];
+                GameObject row = Instantiate(Prefabs[0]);
+                row.transform.parent = ModifyContent.transform;
+                row.transform.SetSiblingIndex(ModifyContent.transform.GetChild(1).GetSiblingIndex() + i);
+                row.GetComponentInChildren<InputField>().text = SystemDataObj.AllData[index].Data[i];
             }
         }
     }
@@ -583,9 +582,9 @@ public class TurntableCtr : MonoBehaviour
             playerModelData.Data = new List<string>();
             // The loop reads children 1 to childCount-4, which are the answer rows only. Any empty
             // answer stops the save.
-            for (int index = ModifyContent.transform.childCount, childCount = 1; childCount < index - 3; ++childCount)
+            for (int childCount = ModifyContent.transform.childCount, index = 1; index < childCount - 3; ++index)
             {
-                string data = ModifyContent.transform.GetChild(childCount).GetComponentInChildren<InputField>().text;
+                string data = ModifyContent.transform.GetChild(index).GetComponentInChildren<InputField>().text;
                 if (data == "")
                 {
                     ShowTiShi("请输入答案");
@@ -622,9 +621,9 @@ public class TurntableCtr : MonoBehaviour
             playerModelData.Name = text;
             playerModelData.IsReGet = enableReGet ? "1" : "0";
             playerModelData.Data = new List<string>();
-            for (int index = AddContent.transform.childCount, childCount = 1; childCount < index - 3; ++childCount)
+            for (int childCount = AddContent.transform.childCount, index = 1; index < childCount - 3; ++index)
             {
-                string data = AddContent.transform.GetChild(childCount).GetComponentInChildren<InputField>().text;
+                string data = AddContent.transform.GetChild(index).GetComponentInChildren<InputField>().text;
                 if (data == "")
                 {
                     ShowTiShi("请输入答案");
@@ -646,11 +645,11 @@ public class TurntableCtr : MonoBehaviour
         }
         else
         {
-            GameObject gameObject = Instantiate(Prefabs[0]);
-            gameObject.transform.parent = selectedGameObject.transform.parent;
+            GameObject row = Instantiate(Prefabs[0]);
+            row.transform.parent = selectedGameObject.transform.parent;
             // The new row takes the button's place and pushes the button down, so rows always come
             // before the add button.
-            gameObject.transform.SetSiblingIndex(selectedGameObject.transform.GetSiblingIndex());
+            row.transform.SetSiblingIndex(selectedGameObject.transform.GetSiblingIndex());
         }
     }
     public void OnAddMoreBtn() => OnAddOneBtn();
@@ -700,8 +699,8 @@ public class TurntableCtr : MonoBehaviour
     public void ShowPage(int index, bool isShow)
     {
         // All five pages are hidden first, so Pages must hold at least five entries.
-        for (int index1 = 0; index1 < 5; ++index1)
-            Pages[index1].SetActive(false);
+        for (int i = 0; i < 5; ++i)
+            Pages[i].SetActive(false);
         Pages[index].SetActive(isShow);
     }
 }
