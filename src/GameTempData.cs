@@ -100,11 +100,11 @@ public class GameTempData
     }
   }
 
-  public static void SaveData(bool _isRest = false)
+  public static void SaveData(bool _isReset = false)
   {
     // A reset zeroes the count and the per-level array, then calls itself to persist. percentage
     // is saved as it is.
-    if (_isRest)
+    if (_isReset)
     {
       Accomplish_Level_Nums = 0;
 
@@ -140,7 +140,7 @@ public class GameTempData
     anis[0].Play("score");
   }
 
-  public static void changeTimeorLife(int _index, bool isplayeAni = false, int _num = -1)
+  public static void changeTimeorLife(int _index, bool isPlayAni = false, int _num = -1)
   {
 
     // Negative values are shown as 0.
@@ -149,7 +149,7 @@ public class GameTempData
       _index = 0;
     }
     texts[1].text = _index + "";
-    if (isplayeAni)
+    if (isPlayAni)
     {
       Count_down.GetChild(1).GetComponent<Text>().text = _num + "";
       anis[1].Play("Count_down");

@@ -27,7 +27,7 @@ public class LoadingScene : MonoBehaviour
     {
       UIpanel[0].gameObject.SetActive(false);
       UIpanel[4].SetActive(true);
-      ToStartLopading();
+      ToStartLoading();
       // TOLoad starts one second later, so LoadAni must tolerate a null _asyncOperation until
       // then.
       StartCoroutine(GameTempData.DelayFuc(() =>
@@ -46,7 +46,7 @@ public class LoadingScene : MonoBehaviour
       }, 0.3f));
     }
   }
-  private void ToStartLopading()
+  private void ToStartLoading()
   {
     // 加载动画
     LoadAni();
@@ -112,7 +112,7 @@ public class LoadingScene : MonoBehaviour
       case "agreexy":
         UIpanel[0].gameObject.SetActive(false);
         UIpanel[4].SetActive(true);
-        ToStartLopading();
+        ToStartLoading();
         StartCoroutine(GameTempData.DelayFuc(() =>
         {
           TOLoad();

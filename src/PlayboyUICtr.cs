@@ -21,7 +21,7 @@ public class PlayboyUICtr : MonoBehaviour
 
     public Image ResAnalyseInfo;
     public Sprite[] ResAnalyseInfoSprites;
-    private int moreInfoIdex=0;
+    private int moreInfoIndex=0;
 
     public Text QusText;
     /// <summary>
@@ -161,7 +161,7 @@ public class PlayboyUICtr : MonoBehaviour
         selectedText.transform.parent.gameObject.SetActive(true);
         selectedText.text = "";
         nextBtn.SetActive(true);
-        moreInfoIdex = 0;
+        moreInfoIndex = 0;
         playerPoint = 0;
         currAnswerCount = 1;
         numText.text = currAnswerCount + "";
@@ -196,7 +196,7 @@ public class PlayboyUICtr : MonoBehaviour
     {
         Pages[2].SetActive(false);
         Pages[4].SetActive(true);
-        ResAnalyseInfo.sprite = ResAnalyseInfoSprites[moreInfoIdex];
+        ResAnalyseInfo.sprite = ResAnalyseInfoSprites[moreInfoIndex];
         ResAnalyseInfo.SetNativeSize();
         AnalyseBtns[0].SetActive(true);
         AnalyseBtns[1].SetActive(false);
@@ -206,13 +206,13 @@ public class PlayboyUICtr : MonoBehaviour
     public void OnNextBtn()
     {
         //多选判断
-        int flag = 0;
+        int tickedCount = 0;
         for (int i = 0; i < 4; i++)
         {
-            flag += MAnswers[i];
+            tickedCount += MAnswers[i];
         }
         // Scores only when all four answers are ticked. A+B+D sums to 3 and earns nothing.
-        if (flag == 4)
+        if (tickedCount == 4)
         {
             playerPoint += 10;
         }
@@ -351,12 +351,12 @@ public class PlayboyUICtr : MonoBehaviour
     public void OnNextPage()
     {
 
-        moreInfoIdex++;
-        ResAnalyseInfo.sprite = ResAnalyseInfoSprites[moreInfoIdex];
+        moreInfoIndex++;
+        ResAnalyseInfo.sprite = ResAnalyseInfoSprites[moreInfoIndex];
         ResAnalyseInfo.SetNativeSize();
         // On the fifth analysis page, the next button is swapped for the other two.
         // ResAnalyseInfoSprites needs at least five entries.
-        if (moreInfoIdex == 4)
+        if (moreInfoIndex == 4)
         {
             AnalyseBtns[0].SetActive(false);
             AnalyseBtns[1].SetActive(true);

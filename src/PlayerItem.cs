@@ -11,8 +11,8 @@ public class PlayerItem : MonoBehaviour
         }
 
         // Entry buttons are named "<name>_<id>". int.Parse throws on any other shape.
-        string[] updown = EventSystem.current.currentSelectedGameObject.transform.name.Split('_');
-        int indexID = int.Parse(updown[1]);
+        string[] split = EventSystem.current.currentSelectedGameObject.transform.name.Split('_');
+        int indexID = int.Parse(split[1]);
         TurntableCtr.Instance.ShowGame(indexID);
     }
 
@@ -24,8 +24,8 @@ public class PlayerItem : MonoBehaviour
         }
 
         // The pen button is a child of the entry, so the id comes from the parent's name.
-        string[] updown = EventSystem.current.currentSelectedGameObject.transform.parent.name.Split('_');
-        int indexID = int.Parse(updown[1]);
+        string[] split = EventSystem.current.currentSelectedGameObject.transform.parent.name.Split('_');
+        int indexID = int.Parse(split[1]);
 
         TurntableCtr.Instance.ShowEditPage(indexID, true);
     }
@@ -35,8 +35,8 @@ public class PlayerItem : MonoBehaviour
     /// </summary>
     public void OnSystemBtn()
     {
-        string[] updown = EventSystem.current.currentSelectedGameObject.transform.name.Split('_');
-        int indexID = int.Parse(updown[1]);
+        string[] split = EventSystem.current.currentSelectedGameObject.transform.name.Split('_');
+        int indexID = int.Parse(split[1]);
 
         TurntableCtr.Instance.ShowEditPage(indexID, false);
     }
@@ -45,8 +45,8 @@ public class PlayerItem : MonoBehaviour
     {
         if (TurntableCtr.Instance.isEditing)
         {
-            string[] updown = EventSystem.current.currentSelectedGameObject.transform.parent.name.Split('_');
-            int indexID = int.Parse(updown[1]);
+            string[] split = EventSystem.current.currentSelectedGameObject.transform.parent.name.Split('_');
+            int indexID = int.Parse(split[1]);
             TurntableCtr.Instance.DeletePlayerData(indexID);
         }
 

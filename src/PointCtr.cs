@@ -37,8 +37,8 @@ public class PointCtr : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collidedObject)
     {
         // Colliders on the wheel must be named "<name>_<id>".
-        string[] updown = collidedObject.name.Split('_');
-        int id = int.Parse(updown[1]);
+        string[] split = collidedObject.name.Split('_');
+        int id = int.Parse(split[1]);
 
         Debug.Log("Collider=" + id);
 

@@ -197,15 +197,15 @@ public class RecombinUICtr : MonoBehaviour
     {
         // Answer buttons must be named "<name>_<type>". int.Parse throws if the text after the
         // first underscore is missing or not numeric.
-        string[] updown = EventSystem.current.currentSelectedGameObject.transform.name.Split('_');
-        int targetIndex = int.Parse(updown[1]);
+        string[] split = EventSystem.current.currentSelectedGameObject.transform.name.Split('_');
+        int targetIndex = int.Parse(split[1]);
         // currAnswerCount is 1-based, so question k is stored in slot k-1.
         selectTargetIndexs[currAnswerCount - 1] = targetIndex;
         currAnswerCount++;
         // Reaches 7 only after the sixth answer is stored.
         if (currAnswerCount == 7)
         {
-            int attackCount = 0, defenseCount = 0, balyzeCount = 0;
+            int attackCount = 0, defenseCount = 0, balanceCount = 0;
             for (int i = 0; i < 6; i++)
             {
                 if (selectTargetIndexs[i] == 1)
@@ -218,7 +218,7 @@ public class RecombinUICtr : MonoBehaviour
                 }
                 if (selectTargetIndexs[i] == 3)
                 {
-                    balyzeCount++;
+                    balanceCount++;
                 }
             }
             // Only all-matching answers pick a fixed card: all 1s give 0, all 2s give 1, all 3s
@@ -235,7 +235,7 @@ public class RecombinUICtr : MonoBehaviour
                 ShowLookAd();
                 return;
             }
-            else if (balyzeCount == 6)
+            else if (balanceCount == 6)
             {
                 resIndex = 2;
                 ShowLookAd();
@@ -281,11 +281,8 @@ public class RecombinUICtr : MonoBehaviour
         Pages[2].SetActive(true);
         Pages[4].SetActive(false);
 
-        // This is the parameter, which hides the field of the same name.
-        int currResIndex = resIndex;
-
-        ResInfos[0].sprite = ResInfoSprites1[currResIndex];
-        ResInfos[1].sprite = ResInfoSprites2[currResIndex];
-        ResInfos[2].sprite = ResInfoSprites4[currResIndex];
+        ResInfos[0].sprite = ResInfoSprites1[resIndex];
+        ResInfos[1].sprite = ResInfoSprites2[resIndex];
+        ResInfos[2].sprite = ResInfoSprites4[resIndex];
     }
 }

@@ -20,7 +20,7 @@ public class lv1_1ctr : MonoBehaviour
     int ctime = 60;
     void Start()
     {
-        GameTempData.texts[1].text = ctime + ""; ;
+        GameTempData.texts[1].text = ctime + "";
         CreateImg();
         EventCtrl.Instance.AddListener(EventType.StartGame, StartGame);
         StartGame();
@@ -54,13 +54,11 @@ public class lv1_1ctr : MonoBehaviour
         // Cells fill 450 px with 10 px gaps, using integer division: at 3x3, 430 / 3 gives 143.
         imgcs.cellSize = new Vector2((450 - 10 * (x - 1)) / x, (450 - 10 * (y - 1)) / y);
         int qnum;      
-        int childCount = this.transform.childCount;
         // New tiles are cloned from child 0, so at least one child must exist. Tiles are never
         // removed.
         while (this.transform.childCount < x * y)
         {
             Instantiate(this.transform.GetChild(0), Vector3.zero, Quaternion.identity, this.transform);
-            childCount++;
         }
         for (int i = 0; i < transform.childCount; i++)
         {

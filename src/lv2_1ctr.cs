@@ -65,11 +65,11 @@ public class lv2_1ctr : MonoBehaviour
             {
                 df = -realPeople;
             }
-            PeoPleMove(df);
+            PeopleMove(df);
         }
         if (td > 0)
         {
-            PeoPleMove(td);
+            PeopleMove(td);
         }
         scmpTime--;
         // A round runs NowcmpTime + 1 steps, 4 seconds apart, before the answer panel opens.
@@ -89,7 +89,7 @@ public class lv2_1ctr : MonoBehaviour
         numbertext[1].text = "0";
         cmpPanel.gameObject.SetActive(true);
     }
-    void PeoPleMove(int _changeNum)
+    void PeopleMove(int _changeNum)
     {
         if (_changeNum > 0)
         {

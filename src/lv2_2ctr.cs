@@ -33,14 +33,14 @@ public class lv2_2ctr : MonoBehaviour
     private void CreateImg()
     {
         imglist.Add(0);
-        int num = transform.childCount;
+        int imgCount = transform.childCount;
         // Clones the first child until the grid holds 49 tiles; imglist gets every child index
         // once, plus 0 for the template.
         while (transform.childCount < 7 * 7)
         {
-            imglist.Add(num);
+            imglist.Add(imgCount);
             Instantiate(transform.GetChild(0), Vector3.zero, Quaternion.identity, transform);
-            num++;
+            imgCount++;
         }
         // The first round asks for three tiles; each cleared round asks for one more.
         RandNumShow(3);

@@ -22,7 +22,7 @@ public class lv2_3ctr : MonoBehaviour
     /// </summary>
     int allrotateTime = 1;
     int rotateTime = 1;
-    int rotateAnglrs = 0;
+    int rotateAngle = 0;
     int playerposNum = 0;
     /// <summary>
     /// Candidate cells on the 4x4 grid: after shuffling, the first monsterNum are monsters, the
@@ -39,11 +39,9 @@ public class lv2_3ctr : MonoBehaviour
 
     private void CreateImg()
     {
-        int num = transform.childCount;
         while (transform.childCount < 16)
         {
             Instantiate(transform.GetChild(0), Vector3.zero, Quaternion.identity, transform);
-            num++;
         }
         RandNumShow();
         GameTempData.texts[1].text = "1";
@@ -88,15 +86,15 @@ public class lv2_3ctr : MonoBehaviour
         // Values 6 to 9 of 0..9 rotate clockwise, so the split is 40/60 rather than even.
         if (Random.Range(0, 10) > 5)
         {
-            rotateAnglrs += 90;
+            rotateAngle += 90;
         }
         else
         {
-            rotateAnglrs -= 90;
+            rotateAngle -= 90;
         }
         // Keeps the angle within -270..270; the sign still records direction.
-        rotateAnglrs %= 360;
-        transform.DOLocalRotate(new Vector3(0, 0, rotateAnglrs), 1,RotateMode.Fast);
+        rotateAngle %= 360;
+        transform.DOLocalRotate(new Vector3(0, 0, rotateAngle), 1,RotateMode.Fast);
 
 
         rotateTime--;
@@ -109,10 +107,10 @@ public class lv2_3ctr : MonoBehaviour
         {
             // After the last turn the movement controls rotate with the grid, and each cell is
             // counter-rotated at once so its icon stays upright.
-            moveps.DOLocalRotate(new Vector3(0, 0, rotateAnglrs), 1, RotateMode.Fast);
+            moveps.DOLocalRotate(new Vector3(0, 0, rotateAngle), 1, RotateMode.Fast);
             for (int i = 0; i < transform.childCount; i++)
             {
-                transform.GetChild(i).DOLocalRotate(new Vector3(0, 0, -rotateAnglrs), 0, RotateMode.Fast);
+                transform.GetChild(i).DOLocalRotate(new Vector3(0, 0, -rotateAngle), 0, RotateMode.Fast);
             }
             StartCoroutine(GameTempData.DelayFuc(ShowPlayer, 1.1f));
         }
@@ -188,9 +186,9 @@ public class lv2_3ctr : MonoBehaviour
             transform.GetChild(i).GetChild(1).GetComponent<Animator>().Play("lv2_3mmUp");
         }
         
-        StartCoroutine(GameTempData.DelayFuc(()=> { LeveleND(iswin); }, 1.1f));
+        StartCoroutine(GameTempData.DelayFuc(()=> { LevelEnd(iswin); }, 1.1f));
     }
-    void LeveleND(bool isWin)
+    void LevelEnd(bool isWin)
     {
         if (isWin)
         {

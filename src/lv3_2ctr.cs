@@ -14,15 +14,15 @@ public class lv3_2ctr : MonoBehaviour
     public Sprite[] sps;
     int disy = 35;//高度
     int ctime = 60;
-    bool isomoving = false;
+    bool isMoving = false;
     // Start is called before the first frame update
     void Start()
     {
-        CreateCrads();
+        CreateCards();
         StartCoroutine(count_down());
         GameTempData.texts[1].text = "" + ctime;
     }
-    void CreateCrads()
+    void CreateCards()
     {
 
 
@@ -48,7 +48,7 @@ public class lv3_2ctr : MonoBehaviour
             float Scale = 1 - (6 - i) * (3f / 100f);
             cradspos.GetChild(i).transform.localScale = new Vector3(Scale, Scale, Scale);
         }
-        // Child 0 is hidden as the spare slot recycled by CradMove.
+        // Child 0 is hidden as the spare slot recycled by CardMove.
         cradspos.GetChild(0).gameObject.SetActive(false);
     }
 
@@ -56,21 +56,21 @@ public class lv3_2ctr : MonoBehaviour
     {
         if (!GameTempData.isplaying)
             return;
-        // isomoving blocks input until CradRE reorders the stack 0.1 seconds later.
-        if (!isomoving)
+        // isMoving blocks input until CardReset reorders the stack 0.1 seconds later.
+        if (!isMoving)
         {
-            isomoving = true;
+            isMoving = true;
             switch (_type)
             {
                 case 0:
-                    CradMove(true);
+                    CardMove(true);
                     break;
                 case 1:
-                    CradMove(false);
+                    CardMove(false);
                     break;
             }
             // Compared against the front card's name, which still holds the card just sorted since
-            // the sibling order changes only in CradRE.
+            // the sibling order changes only in CardReset.
             if ((_type + "") == cradspos.GetChild(6).name)
             {
                 GameTempData.playerSoundNum = 4;
@@ -92,16 +92,16 @@ public class lv3_2ctr : MonoBehaviour
         }
     }
 
-    void CradMove(bool isleft)
+    void CardMove(bool isleft)
     {
-        Transform cradselect = cradspos.GetChild(6).transform;
+        Transform selectedCard = cradspos.GetChild(6).transform;
         if (isleft)
         {
-            cradselect.GetComponent<Animator>().Play("lv3_2cradlmove");
+            selectedCard.GetComponent<Animator>().Play("lv3_2cradlmove");
         }
         else
         {
-            cradselect.GetComponent<Animator>().Play("lv3_2cradrmove");
+            selectedCard.GetComponent<Animator>().Play("lv3_2cradrmove");
         }
         cradspos.GetChild(0).gameObject.SetActive(true);
         for (int i = 5; i > 0; i--)
@@ -129,18 +129,18 @@ public class lv3_2ctr : MonoBehaviour
         cradspos.GetChild(0).transform.DOMove(new Vector3(0, 5 * disy, 0), 0.1f);
         cradspos.GetChild(0).gameObject.SetActive(true);
         cradspos.GetChild(0).GetComponent<Animator>().Play("lv3_2idel");
-        StartCoroutine(GameTempData.DelayFuc(()=> { CradRE(); }, 0.1f));
+        StartCoroutine(GameTempData.DelayFuc(()=> { CardReset(); }, 0.1f));
 
     }
     /// <summary>
     /// 位置从复原
     /// </summary>
-    void CradRE()
+    void CardReset()
     {
         // Moving the sorted card to index 0 makes it the next spare and the old child 5 the new
         // front card.
         cradspos.GetChild(6).SetSiblingIndex(0);
-        isomoving = false;
+        isMoving = false;
     }
     public IEnumerator count_down()
     {
