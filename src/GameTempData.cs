@@ -6,8 +6,8 @@ using UnityEngine.UI;
 // 游戏临时数据
 public class GameTempData
 {
-  public static string useID = "";
-  public static string useID32 = "";
+  public static string userID = "";
+  public static string userID32 = "";
 
   //提示和倒计时
   public static Animator[] anis = new Animator[2];

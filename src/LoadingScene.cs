@@ -18,9 +18,9 @@ public class LoadingScene : MonoBehaviour
   private bool isloading = true;//加载中
   private void Awake()
   {
-    GameTempData.useID = SystemInfo.deviceUniqueIdentifier;
+    GameTempData.userID = SystemInfo.deviceUniqueIdentifier;
     // Substring throws if the device id is shorter than 32 characters.
-    GameTempData.useID32 = GameTempData.useID.Substring(0, 32);
+    GameTempData.userID32 = GameTempData.userID.Substring(0, 32);
     // Users who already agreed skip the privacy panel and run the same steps as the "agreexy"
     // button.
     if (GameDataManager.GetBool("agreewtp"))
